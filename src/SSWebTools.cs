@@ -307,10 +307,10 @@ namespace BririMex
     {
       try
       {
+        EndpointAddress endpointAddress = new EndpointAddress(Properties.Settings.Default.SSWebServiceAddress);
+        this.mbUseHTTPS = endpointAddress.Uri.Scheme == Uri.UriSchemeHttps;
         if (this.mbUseHTTPS)
         {
-          EndpointAddress endpointAddress = new EndpointAddress("https://webservice.example/SSWebService.svc");
-
           int iFileSizeBlocketSize = 250000;
           BasicHttpBinding httpBinding = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
           httpBinding.MaxReceivedMessageSize = iFileSizeBlocketSize;
@@ -321,8 +321,6 @@ namespace BririMex
         }
         else
         {
-          // Debugging only
-          EndpointAddress endpointAddress = new EndpointAddress("https://webservice.example/SSWebService.svc");
           return new SSWS.SSWebServiceClient(new BasicHttpBinding(), endpointAddress);
         }
       }

@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace BririMex
 {
-    public partial class TransmitDataForm : Form
+    public partial class TransmitDataForm : Form, ITransmitClass
     {
         private const string XML_FORMAT_VERSION = "XML-Format-Version 1.0";
         public TableAndFieldValues tfValues;
@@ -38,6 +38,7 @@ namespace BririMex
         private const string NO_RECORDS_PROCESSED = "-1";
         private const string WELVANIX_MESSAGE = "REPORT THIS TO Software Support AT (800)555-0100";
         private static int mintHowManyRecordsToProcessInOneShot = 150;
+        private static int mintStopCode = NO_ERRORS;
 
         //Global variables
         private int mintFormStartingHeight;
@@ -429,6 +430,7 @@ namespace BririMex
                 if (strTemp.Length > 1)
                 {
                     strTemp = "Tables not found " + strTemp;
+                    mintStopCode = 107;
                     MessageBox.Show(strTemp + "(107)");
                 }
                 sbTableNames.Remove(sbTableNames.Length - 1, 1);
@@ -455,6 +457,22 @@ namespace BririMex
 
         public TransmitDataForm()
         {
+        }
+
+        /// <summary>
+        /// Opens the upload form, runs it and gives NO_ERRORS when every table went up, else the
+        /// code that stopped it.
+        /// </summary>
+        public int CallTransmitTheDataProcedureForm(string sGuid, string sTables2Process, string sAccessDB, string strDLL, int intStrt, int intEnd, string strVisitorTypes, string xmlLocation, byte bDebuggingFlag)
+        {
+            mintStopCode = NO_ERRORS;
+            using (TransmitDataForm frm = new TransmitDataForm(sGuid, sTables2Process, sAccessDB, strDLL, intStrt, intEnd, strVisitorTypes, xmlLocation, bDebuggingFlag))
+            {
+                frm.ShowDialog();
+                if (mintStopCode == NO_ERRORS && frm.dctTables.Values.Any(t => !t.bSuccessInExporting))
+                    mintStopCode = CHURCH_RECEIVED_ERROR;
+            }
+            return mintStopCode;
         }
 
         public TransmitDataForm(string sGuid, string sTablesToProcess,
@@ -764,6 +782,7 @@ namespace BririMex
                 }
                 catch (Exception ex)
                 {
+                    mintStopCode = 108;
                     MessageBox.Show(ex.Message.ToString() + "(108)");
                 }
                 if (bConnToAccessDB)
@@ -900,6 +919,7 @@ namespace BririMex
             }//try
             catch (Exception ex)
             {
+                mintStopCode = 103;
                 MessageBox.Show(ex.Message.ToString() + " (103)");
             }
         }//public void Main()

@@ -23,5 +23,14 @@ namespace BririMex.Properties {
                 return ((string)(this["BrasaFen_SSWT_SSWebService1"]));
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(SSWebTools.mucProductionServer)]
+        public string SSWebServiceAddress {
+            get {
+                return ((string)(this["SSWebServiceAddress"]));
+            }
+        }
     }
 }
