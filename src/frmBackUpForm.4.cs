@@ -378,6 +378,7 @@ namespace BririMex
                         {
                             bolWasRestoreFinanceOnlyEnabled = false;
                             lblFinanceCheckedOutLabelFYI.Visible = false;
+                            btnRestoreFinanceOnly.Enabled = false;
                             btnRestoreFinanceOnly.Text = "Restore only Finance";
                         }
                         else
