@@ -44,6 +44,8 @@ namespace StandIn
             }
 
             // The HTTP services, one line each: Handlers["name"] = NameService.Handle;
+            Handlers["vanco"] = VancoService.Handle;
+            Handlers["unite"] = UniteService.Handle;
 
             HttpListener listener = null;
             if (Options.ContainsKey("http-port"))

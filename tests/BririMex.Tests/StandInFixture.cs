@@ -40,7 +40,7 @@ namespace BririMex.Tests
             WcfPort = FreePort();
             HttpPort = FreePort();
             ProcessStartInfo psi = new ProcessStartInfo("mono",
-                string.Format("StandIn.exe --wcf-port {0} --http-port {1} --batches \"{2}\" --dump \"{3}\"", WcfPort, HttpPort, strBatches, DumpDir))
+                string.Format("StandIn.exe --wcf-port {0} --http-port {1} --batches \"{2}\" --dump \"{3}\" --vanco-user VUSER --vanco-password VPASS --unite-token UTOKEN", WcfPort, HttpPort, strBatches, DumpDir))
             {
                 WorkingDirectory = strBin,
                 UseShellExecute = false,
