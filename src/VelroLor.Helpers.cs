@@ -16,7 +16,7 @@ namespace BririMex
         /// keys that name the church database in it (frmBackUpForm.ChangeIniFile rewrites DatabaseName).
         /// </summary>
         public const string SHEPHERDS_STAFF_INI_FILENAME = "Staff8.ini";
-        public const string SHEPHERDS_STAFF_APPDATA_FOLDER = "ShepherdsStaff";
+        public const string SHEPHERDS_STAFF_APPDATA_FOLDER = "Staff8";
         public const string SHEPHERDS_STAFF_KEYNAME_DATABASENAME = "DatabaseName";
         public const string SHEPHERDS_STAFF_KEYNAME_DATABASEPATH = "DatabasePath";
 
