@@ -44,6 +44,7 @@ namespace StandIn
             }
 
             // The HTTP services, one line each: Handlers["name"] = NameService.Handle;
+            Handlers["calllists"] = CallListService.Handle;
 
             HttpListener listener = null;
             if (Options.ContainsKey("http-port"))

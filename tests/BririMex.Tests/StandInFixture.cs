@@ -40,7 +40,7 @@ namespace BririMex.Tests
             WcfPort = FreePort();
             HttpPort = FreePort();
             ProcessStartInfo psi = new ProcessStartInfo("mono",
-                string.Format("StandIn.exe --wcf-port {0} --http-port {1} --batches \"{2}\" --dump \"{3}\"", WcfPort, HttpPort, strBatches, DumpDir))
+                string.Format("StandIn.exe --wcf-port {0} --http-port {1} --batches \"{2}\" --dump \"{3}\" --credits 500 --calllist-accounts UA1,UA2 --calllist-agent-key AK-TEST", WcfPort, HttpPort, strBatches, DumpDir))
             {
                 WorkingDirectory = strBin,
                 UseShellExecute = false,
