@@ -46,6 +46,7 @@ namespace StandIn
             // The HTTP services, one line each: Handlers["name"] = NameService.Handle;
             Handlers["vanco"] = VancoService.Handle;
             Handlers["unite"] = UniteService.Handle;
+            Handlers["calllists"] = CallListService.Handle;
 
             HttpListener listener = null;
             if (Options.ContainsKey("http-port"))
