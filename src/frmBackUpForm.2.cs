@@ -5,8 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using System.Linq;
-using OutputHelperClassLibrary;
-using adodb_for_vb;
 using System.Data.OleDb;
 using Ionic.Zip;
 

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using SS_Util_Routines;
 using Ionic.Zip;
 using System.Management;
 using System.Linq;

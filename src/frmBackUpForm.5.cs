@@ -4,7 +4,6 @@ using System.IO;
 using System.Management;
 using System.Windows.Forms;
 using Ionic.Zip;
-using static BririMex.VelroLorWCFserver;
 
 
 namespace BririMex
