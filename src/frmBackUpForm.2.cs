@@ -127,11 +127,11 @@ namespace BririMex
                         }
                         else
                         {
-                            int intPos = strTemp.LastIndexOf("\\");
+                            int intPos = strTemp.LastIndexOf(Path.DirectorySeparatorChar);
                             strStartingLocation = strTemp.Substring(0, intPos);
-                            // Cutting "C:\Data" at its last backslash gives "C:", so the backslash
-                            // is added back to keep a valid root "C:\".
-                            if (strStartingLocation.IndexOf("\\") < 0) strStartingLocation = strStartingLocation + "\\";
+                            // Cutting "C:\Data" at its last backslash gives "C:", so the separator
+                            // is added back to keep a valid root "C:\" (or "/").
+                            if (strStartingLocation.IndexOf(Path.DirectorySeparatorChar) < 0) strStartingLocation = strStartingLocation + Path.DirectorySeparatorChar;
                         }
                     }
                     else if (strStartingLocation == MAKE_DIRECTORY)
@@ -739,10 +739,10 @@ namespace BririMex
             if (lngAvailableFreeSpace > -1)
             {
                 lblTempSpaceAvailable.Text = lngAvailableFreeSpace.ToString("#,##0");
-                // The required-space label is formatted with thousands separators, so the commas
-                // are removed before converting. Green means strictly more free space than
-                // required.
-                if (lngAvailableFreeSpace > Convert.ToInt64(lblTempSpaceRequired.Text.Replace(",", "")))
+                // The required-space label reads "1,234 bytes needed", so the number before the
+                // first space is taken without its commas. Green means strictly more free space
+                // than required.
+                if (lngAvailableFreeSpace > GetBytesFromLabelText(lblTempSpaceRequired.Text))
                 {
                     lblTempSpaceAvailable.BackColor = Color.ForestGreen;
                 }

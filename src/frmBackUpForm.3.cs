@@ -172,6 +172,7 @@ namespace BririMex
             {
                 grpTemp.BackColor = clrGroupBox;
                 lblTemp2.Visible = false;
+                lblTemp2.Text = PREVIOUS_BACKUP_FOUND;
             }
             else
             {
@@ -657,7 +658,7 @@ namespace BririMex
                                     File.Move(strTempDatabaseName, strt2Compare);
                                     strBackupStatus = "RESTORE DATABASE\t1\t" + strBaseTableName;
 
-                                    if (bytComparisonBetweenBackupAndCurrentDatabase == 4)
+                                    if (strBaseTableName.ToUpper() != clsEnvironmentVariableValues.SSDatabaseName.ToUpper())
                                     {
                                         //the database names are different, write a new ini file
                                         if (ChangeIniFile(strBaseTableName))
@@ -683,7 +684,7 @@ namespace BririMex
 
 
                                 //Remove the ldb file
-                                string strFile2RemoveTemp = clsEnvironmentVariableValues.SSDatabasePath + clsEnvironmentVariableValues.SSDatabaseName.Substring(0, clsEnvironmentVariableValues.SSDatabaseName.Length - 3) + "LDB";
+                                string strFile2RemoveTemp = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, clsEnvironmentVariableValues.SSDatabaseName.Substring(0, clsEnvironmentVariableValues.SSDatabaseName.Length - 3) + "LDB");
                                 if (File.Exists(strFile2RemoveTemp))
                                 {
                                     try

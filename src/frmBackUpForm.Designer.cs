@@ -439,6 +439,7 @@ namespace BririMex
                     strBackupStatus = PRE_STRING_FOR_ERROR_MESSAGE + strBackupStatus;
                     strBackupStatus = "ERROR\t" + strBackupStatus + "\t";
                     Close();
+                    return;
                 }
 
                 string strCPHAccount = "";
