@@ -499,7 +499,6 @@ namespace BririMex
                     tabControl1.TabPages.Remove(tabForImageWork);
                     tabControl1.TabPages.Remove(tabForBackingUpPhotos);
                     tabControl1.TabPages.Remove(tabForRestoringPhotos);
-                    tabControl1.TabPages.Remove(tabForDriveInfo);
                     if (intDebugLevel == 0)
                     {
                         tabControl1.TabPages.Remove(tabForExpert);
