@@ -439,6 +439,7 @@ namespace BririMex
                     strBackupStatus = PRE_STRING_FOR_ERROR_MESSAGE + strBackupStatus;
                     strBackupStatus = "ERROR\t" + strBackupStatus + "\t";
                     Close();
+                    return;
                 }
 
                 string strCPHAccount = "";
@@ -498,7 +499,6 @@ namespace BririMex
                     tabControl1.TabPages.Remove(tabForImageWork);
                     tabControl1.TabPages.Remove(tabForBackingUpPhotos);
                     tabControl1.TabPages.Remove(tabForRestoringPhotos);
-                    tabControl1.TabPages.Remove(tabForDriveInfo);
                     if (intDebugLevel == 0)
                     {
                         tabControl1.TabPages.Remove(tabForExpert);
