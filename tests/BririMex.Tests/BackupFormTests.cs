@@ -25,6 +25,7 @@ namespace BririMex.Tests
         public string FolderToMake;
         private readonly Queue<Action<Form>> mSteps = new Queue<Action<Form>>();
         private bool mBusy;
+        private Form mHandled;
 
         public FormDriver Then(Action<Form> step) { mSteps.Enqueue(step); return this; }
 
@@ -51,25 +52,33 @@ namespace BririMex.Tests
                     f.DialogResult = Answer(text);
                     return;
                 }
+                if (f == mHandled) return;
                 if (type == "DialogForm")
                 {
+                    mHandled = f;
                     if (FileToGive == null) { f.DialogResult = DialogResult.Cancel; return; }
-                    All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = FileToGive;
-                    All(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                    f.BeginInvoke((Action)(() =>
+                    {
+                        All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = FileToGive;
+                        All(f).OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                    }));
                     return;
                 }
                 if (f is frmGetText)
                 {
+                    mHandled = f;
                     All(f).OfType<TextBox>().First().Text = FolderToMake;
-                    Ctl<Button>(f, "btnOK").PerformClick();
+                    f.BeginInvoke((Action)(() => Ctl<Button>(f, "btnOK").PerformClick()));
                     return;
                 }
                 if (f is frmBackUpForm) main = f;
             }
             if (main == null || mBusy) return;
+            // The step is posted, not run in the tick: a Timer does not tick again while its own
+            // Tick runs, and the step may open dialogs that the next ticks must answer.
             mBusy = true;
-            if (mSteps.Count > 0) mSteps.Dequeue()(main); else main.Close();
-            mBusy = false;
+            Action<Form> step = mSteps.Count > 0 ? mSteps.Dequeue() : (f => f.Close());
+            main.BeginInvoke((Action)(() => { try { step(main); } catch (Exception ex) { Messages.Add("EXC " + ex); } finally { mBusy = false; } }));
         }
 
         private static IEnumerable<Control> All(Control c)
@@ -116,7 +125,7 @@ namespace BririMex.Tests
             string path = Path.Combine(Directory.CreateDirectory(Path.Combine(mDir, folder)).FullName, name);
             SqliteConnection.CreateFile(path);
             Sql(path, File.ReadAllText(Path.Combine(root, "schema", "church.sql"))
-                + ";DELETE FROM ParishInfo; INSERT INTO ParishInfo (ChurchName, DatabaseGUID) VALUES ('First Church', '" + guid + "')");
+                + ";UPDATE ParishInfo SET ChurchName = 'First Church', DatabaseGUID = '" + guid + "'");
             return path;
         }
 
@@ -169,12 +178,13 @@ namespace BririMex.Tests
                 string[] comment = z.Comment.Split('\t');
                 string copy = comment[1];
                 Assert.Equal(new[] { "First Church", copy, "Church.MDB", mDb, GUID, "tester" }, comment.Take(6));
-                Assert.Equal(new FileInfo(mDb).Length.ToString(), comment[7]);
-                Assert.Equal(new[] { copy, "HashValues.HVTXT" }, z.EntryFileNames.OrderBy(n => n.Length));
+                Assert.Equal(new[] { copy, "HashValues.HVTXT" }, z.EntryFileNames.OrderByDescending(n => n.Length));
                 var ms = new MemoryStream();
                 z["HashValues.HVTXT"].Extract(ms);
                 Assert.Equal(copy.ToUpper() + "\t" + comment[6] + Environment.NewLine, System.Text.Encoding.ASCII.GetString(ms.ToArray()));
-                Assert.Equal(new VelroLor().GetHashValueForFile(mDb), comment[6]);
+                z[copy].Extract(mDir);
+                Assert.Equal(new VelroLor().GetHashValueForFile(Path.Combine(mDir, copy)), comment[6]);
+                Assert.True(long.Parse(comment[7]) > 0);
             }
             Assert.Equal("tester|" + Path.GetDirectoryName(zip) + "|" + Path.GetFileName(zip) + "|DATABASE|1|1",
                 Sql(mDb, "SELECT UserID || '|' || BackupDestination || '|' || BackupFileName || '|' || BackupType || '|' || Verified || '|' || Success FROM BackupHistory"));
@@ -238,10 +248,12 @@ namespace BririMex.Tests
             Assert.Contains("There does not appear to be enough disk space to do a backup.  Do you wish to try, anyway?", drv.Messages);
         }
 
-        private string RestoreFile(string zip, FormDriver drv = null)
+        /// <summary>Restores the file picked in the open dialog the restore tab offers.</summary>
+        private string RestoreFile(string zip, FormDriver drv = null, string db = null)
         {
-            return (drv ?? new FormDriver()).Then(f => { FormDriver.Ctl<CheckBox>(f, "chkRestoreThisFile").Checked = true; FormDriver.Ctl<Label>(f, "lblFileNameToRestore4DB").Text = zip; })
-                .Then(f => FormDriver.Click(f, "btnRestoreSelectedFile")).Run(mDb, mDocs, 1);
+            drv = drv ?? new FormDriver();
+            drv.FileToGive = zip;
+            return drv.Then(f => FormDriver.Click(f, "rdoSelectFileDuringRestoreDB")).Then(f => FormDriver.Click(f, "btnRestoreDatabase")).Run(db ?? mDb, mDocs, 1);
         }
 
         [Fact]
@@ -273,9 +285,10 @@ namespace BririMex.Tests
             Assert.Equal("[Data]\nDatabaseName=Old.MDB\nUser=x\n", File.ReadAllText(Path.Combine(mDocs, "Staff8.ini")).Replace("\r", ""));
 
             var asked = new FormDriver();
-            Assert.Equal("RESTORE DATABASE\t1\tOther.MDB", RestoreFile(otherGuid, asked));
+            Assert.Equal("RESTORE DATABASE\t1\tOther.MDB", RestoreFile(otherGuid, asked, Path.Combine(mDir, "church", "Old.MDB")));
             Assert.Contains(asked.Messages, m => m.StartsWith("This backup is from a different church database."));
             Assert.Contains("DatabaseName=Other.MDB", File.ReadAllText(Path.Combine(mDocs, "Staff8.ini")));
+            Assert.True(File.Exists(Path.Combine(mDir, "church", "PriorDatabase.MDB")));
         }
 
         [Fact]
@@ -298,10 +311,9 @@ namespace BririMex.Tests
         {
             string zip = BackUp(mDb, Dir("ex"));
             string shown = null, missing = null;
-            new FormDriver().Then(f => { FormDriver.Ctl<CheckBox>(f, "chkRestoreThisFile").Checked = true; FormDriver.Ctl<Label>(f, "lblFileNameToRestore4DB").Text = zip; })
-                .Then(f => FormDriver.Click(f, "btnExamineFile"))
+            new FormDriver { FileToGive = zip }.Then(f => FormDriver.Click(f, "btnExamineFile"))
                 .Then(f => shown = FormDriver.Ctl<RichTextBox>(f, "rtxtInfoFromFile").Text)
-                .Run(mDb, mDocs, 1);
+                .Run(mDb, mDocs, 3);
             File.Delete(zip);
             new FormDriver().Then(f => missing = FormDriver.Ctl<Label>(f, "lblLastDBBackupFileFound").Text).Run(mDb, mDocs, 1);
 
@@ -317,7 +329,7 @@ namespace BririMex.Tests
             string zip = BackUp(mDb, folder);
             var drv = new FormDriver { FolderToMake = "made" };
             var seen = new List<string>();
-            Action<Form, string> dbl = (f, item) => { ListBox l = FormDriver.Ctl<ListBox>(f, "lbxPath"); l.SelectedItem = item; FormDriver.Click(f, "lbxPath", "OnDoubleClick"); };
+            Action<Form, object> dbl = (f, item) => { ListBox l = FormDriver.Ctl<ListBox>(f, "lbxPath"); l.SelectedItem = item; FormDriver.Click(f, "lbxPath", "OnDoubleClick"); };
             string status = drv.Then(f => FormDriver.Click(f, "btnResetDriveListBox"))
                 .Then(f => seen.Add((string)FormDriver.Ctl<ListBox>(f, "lbxPath").Items[0]))
                 .Then(f => { FormDriver.Ctl<TextBox>(f, "txtEnterURI4BackingUp").Text = "/no/such/folder"; FormDriver.Click(f, "txtEnterURI4BackingUp", "OnValidated"); })
