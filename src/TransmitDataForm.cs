@@ -250,6 +250,9 @@ namespace BririMex
                 int intReturnCodeStatus = 0;
                 string strReturnCodeMessage = "";
                 SSWebTools csTools = new SSWebTools();
+                //The service calls must not wait on the form's thread (Mono's web requests post back to it)
+                System.Threading.SynchronizationContext ctxForm = System.Threading.SynchronizationContext.Current;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(null);
 
                 if (sTableName.ToUpper() == "EVENT")
                     intReturnCodeStatus = csTools.UpdateAttendanceEvents(ref sXMLstring, ref strReturnCodeMessage);
@@ -277,6 +280,7 @@ namespace BririMex
                         intReturnCodeStatus = csTools.UpdateContributors(ref sXMLstring, ref strReturnCodeMessage);
                 else if (sTableName.ToUpper() == "WEBTOOLSDELETIONS")
                     intReturnCodeStatus = csTools.ProcessRecordDeletions(ref sXMLstring, ref strReturnCodeMessage);
+                System.Threading.SynchronizationContext.SetSynchronizationContext(ctxForm);
                 
 
                 sProcessingMessages += "|" + intReturnCodeStatus.ToString() + "-" + strReturnCodeMessage;
@@ -433,9 +437,12 @@ namespace BririMex
                     mintStopCode = 107;
                     MessageBox.Show(strTemp + "(107)");
                 }
-                sbTableNames.Remove(sbTableNames.Length - 1, 1);
-                sbFieldNames.Remove(sbFieldNames.Length - 1, 1);
-                sbSQLinfo.Remove(sbSQLinfo.Length - 1, 1);
+                if (sbTableNames.Length > 0) //None when every table was not found
+                {
+                    sbTableNames.Remove(sbTableNames.Length - 1, 1);
+                    sbFieldNames.Remove(sbFieldNames.Length - 1, 1);
+                    sbSQLinfo.Remove(sbSQLinfo.Length - 1, 1);
+                }
             }
         }//public class TableAndFieldValues
 
@@ -764,7 +771,7 @@ namespace BririMex
             try
             {
                 tfValues = new TableAndFieldValues(mstrTables2Process);
-                string[] sTables = tfValues.sbTableNames.ToString().Split('\t');
+                string[] sTables = tfValues.sbTableNames.ToString().Split(new char[] { '\t' }, StringSplitOptions.RemoveEmptyEntries);
                 string[] sFields = tfValues.sbFieldNames.ToString().Split('\t');
                 string[] sSQLinfo = tfValues.sbSQLinfo.ToString().Split('\t');
                 for (int intCnt = 0; intCnt < sTables.Count(); intCnt++)
