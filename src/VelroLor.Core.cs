@@ -248,6 +248,19 @@ namespace BririMex
         }
 
         /// <summary>
+        /// Runs the receive form and gives its status text: the batches received of each kind, or
+        /// the error that stopped it.
+        /// </summary>
+        public string Web_CallReceiveTheDataProcedureForm(string sGuid, string sProcessToRun, int iBatchesToRetrieve, byte bDebuggingFlag, string sAccessDB, string sWorkDBLocation)
+        {
+            using (ReceiveDataForm frm = new ReceiveDataForm(sGuid, sProcessToRun, iBatchesToRetrieve, bDebuggingFlag, sWorkDBLocation))
+            {
+                frm.ShowDialog();
+                return frm.strStatus;
+            }
+        }
+
+        /// <summary>
         /// Hashes a file, or with bolIsFileFlag false the string itself, and gives the hash as
         /// lower-case hex.
         /// </summary>
