@@ -147,7 +147,12 @@ namespace BririMex
             }
             lblMessage.Text = "Receiving your church information...";
             lblMessage.Refresh();
+            //Mono's WCF client completes its calls through the current synchronization context,
+            //which this handler holds: make the calls without it
+            System.Threading.SynchronizationContext syncContext = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(null);
             strStatus = Main();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(syncContext);
 
             //Close for users to view lblMessage
             if (mbytDebuggingFlag == NO_DEBUGGING)
