@@ -6,9 +6,9 @@ using BririMex;
 namespace Example
 {
     /// <summary>
-    /// The host's part: creates the facade, calls the method named on the command line with the
-    /// arguments that follow (text converted to each parameter's type), then prints the return value
-    /// and every ref/out value.
+    /// The host's part: creates the facade and, through its interface, calls the method named on
+    /// the command line with the arguments that follow (text converted to each parameter's type),
+    /// then prints the return value and every ref/out value.
     /// </summary>
     static class Program
     {
@@ -20,8 +20,8 @@ namespace Example
                 Console.WriteLine("usage: Example.exe METHOD [ARG ...]");
                 return 2;
             }
-            VelroLor facade = new VelroLor();
-            MethodInfo method = typeof(VelroLor).GetMethods()
+            IVelroLor facade = new VelroLor();
+            MethodInfo method = typeof(IVelroLor).GetMethods()
                 .FirstOrDefault(m => m.Name == args[0] && m.GetParameters().Count(p => !p.IsOptional) <= args.Length - 1 && m.GetParameters().Length >= args.Length - 1);
             if (method == null)
             {

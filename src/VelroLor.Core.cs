@@ -10,7 +10,7 @@ namespace BririMex
     /// The facade that the host program creates: the item and collection types of its calls, the
     /// status codes and the Web_ versions of the web service calls.
     /// </summary>
-    public partial class VelroLor
+    public partial class VelroLor : IVelroLor
     {
         /// <summary>
         /// The cursor shared by the collections of the facade: MoveNext, Current and Reset walk the
