@@ -2,6 +2,8 @@
 // (call lists, Vanco, Unite) on loopback ports given on its command line.
 //   mono StandIn.exe --wcf-port N --http-port M [--batches FILE] [--dump DIR]
 //                    [--service-version V] [--product-version V] [--service-pack V]
+//                    [--credits N] [--calllist-accounts UA1,UA2] [--calllist-agent-key KEY]
+//                    [--vanco-user U] [--vanco-password P] [--unite-token T]
 // Prints READY once listening, then runs until its stdin closes or it is killed.
 using System;
 using System.Collections.Generic;
