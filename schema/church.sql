@@ -56,5 +56,5 @@ INSERT INTO UserSecurity VALUES ('clerk', 'clerk1', 'Mary', 'Adams', 1, 0, 16, 1
 INSERT INTO UserSecurity VALUES ('old', 'old1', 'Peter', 'Clark', 0, 1, 0, 1);
 
 CREATE TABLE WebToolsDeletions (DeletionID INTEGER PRIMARY KEY, RecordID INTEGER, IDType TEXT, IsWebSyncRequired YESNO);
-INSERT INTO WebToolsDeletions VALUES (1, 6, 'P', 1);
-INSERT INTO WebToolsDeletions VALUES (2, 4, 'E', 1);
+INSERT INTO WebToolsDeletions VALUES (1, 6, 'PID', 1);
+INSERT INTO WebToolsDeletions VALUES (2, 4, 'EventID', 1);
