@@ -55,7 +55,18 @@ namespace Example
             if (type == typeof(string[])) return text.Split(',');
             if (type == typeof(DateTime)) return DateTime.Parse(text);
             if (type.IsValueType) return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
-            return Activator.CreateInstance(type);
+            object value = Activator.CreateInstance(type);
+            MethodInfo add = type.GetMethod("Add");
+            // A collection is written as items split by ';', each as Property=Value pairs split by ','
+            if (add != null && text.Length > 0)
+                foreach (string item in text.Split(';'))
+                {
+                    object element = Activator.CreateInstance(add.GetParameters()[0].ParameterType);
+                    foreach (string pair in item.Split(','))
+                        element.GetType().GetProperty(pair.Split('=')[0]).SetValue(element, pair.Substring(pair.IndexOf('=') + 1));
+                    add.Invoke(value, new[] { element });
+                }
+            return value;
         }
 
         static string Show(object value)
