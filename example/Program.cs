@@ -6,9 +6,9 @@ using BririMex;
 namespace Example
 {
     /// <summary>
-    /// The host's part: creates the facade, calls the method named on the command line with the
-    /// arguments that follow (text converted to each parameter's type), then prints the return value
-    /// and every ref/out value.
+    /// The host's part: creates the facade and, through its interface, calls the method named on
+    /// the command line with the arguments that follow (text converted to each parameter's type),
+    /// then prints the return value and every ref/out value.
     /// </summary>
     static class Program
     {
@@ -20,8 +20,8 @@ namespace Example
                 Console.WriteLine("usage: Example.exe METHOD [ARG ...]");
                 return 2;
             }
-            VelroLor facade = new VelroLor();
-            MethodInfo method = typeof(VelroLor).GetMethods()
+            IVelroLor facade = new VelroLor();
+            MethodInfo method = typeof(IVelroLor).GetMethods()
                 .FirstOrDefault(m => m.Name == args[0] && m.GetParameters().Count(p => !p.IsOptional) <= args.Length - 1 && m.GetParameters().Length >= args.Length - 1);
             if (method == null)
             {
@@ -55,7 +55,18 @@ namespace Example
             if (type == typeof(string[])) return text.Split(',');
             if (type == typeof(DateTime)) return DateTime.Parse(text);
             if (type.IsValueType) return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
-            return Activator.CreateInstance(type);
+            object value = Activator.CreateInstance(type);
+            MethodInfo add = type.GetMethod("Add");
+            // A collection is written as items split by ';', each as Property=Value pairs split by ','
+            if (add != null && text.Length > 0)
+                foreach (string item in text.Split(';'))
+                {
+                    object element = Activator.CreateInstance(add.GetParameters()[0].ParameterType);
+                    foreach (string pair in item.Split(','))
+                        element.GetType().GetProperty(pair.Split('=')[0]).SetValue(element, pair.Substring(pair.IndexOf('=') + 1));
+                    add.Invoke(value, new[] { element });
+                }
+            return value;
         }
 
         static string Show(object value)

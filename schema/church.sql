@@ -5,8 +5,8 @@
 CREATE TABLE General (SupportID TEXT);
 INSERT INTO General VALUES ('CPH-10001');
 
-CREATE TABLE ParishInfo (ChurchName TEXT, ChurchCity TEXT, ChurchState TEXT, CustomerWebToken TEXT, Finance TEXT);
-INSERT INTO ParishInfo VALUES ('Grace Church', 'Springfield', 'IL', 'TOKEN-10001', ' ');
+CREATE TABLE ParishInfo (ChurchName TEXT, ChurchCity TEXT, ChurchState TEXT, CustomerWebToken TEXT, Finance TEXT, DatabaseGUID TEXT);
+INSERT INTO ParishInfo VALUES ('Grace Church', 'Springfield', 'IL', 'TOKEN-10001', ' ', '{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}');
 
 CREATE TABLE UserDefinedField (FieldID INTEGER PRIMARY KEY, DisplayText TEXT);
 INSERT INTO UserDefinedField VALUES (1, 'Worship');
@@ -56,5 +56,5 @@ INSERT INTO UserSecurity VALUES ('clerk', 'clerk1', 'Mary', 'Adams', 1, 0, 16, 1
 INSERT INTO UserSecurity VALUES ('old', 'old1', 'Peter', 'Clark', 0, 1, 0, 1);
 
 CREATE TABLE WebToolsDeletions (DeletionID INTEGER PRIMARY KEY, RecordID INTEGER, IDType TEXT, IsWebSyncRequired YESNO);
-INSERT INTO WebToolsDeletions VALUES (1, 6, 'P', 1);
-INSERT INTO WebToolsDeletions VALUES (2, 4, 'E', 1);
+INSERT INTO WebToolsDeletions VALUES (1, 6, 'PID', 1);
+INSERT INTO WebToolsDeletions VALUES (2, 4, 'EventID', 1);

@@ -10,7 +10,7 @@ namespace BririMex
     /// The facade that the host program creates: the item and collection types of its calls, the
     /// status codes and the Web_ versions of the web service calls.
     /// </summary>
-    public partial class VelroLor
+    public partial class VelroLor : IVelroLor
     {
         /// <summary>
         /// The cursor shared by the collections of the facade: MoveNext, Current and Reset walk the
@@ -245,6 +245,19 @@ namespace BririMex
         {
             ITransmitClass transmit = new TransmitDataForm();
             return transmit.CallTransmitTheDataProcedureForm(sGuid, sTables2Process, sAccessDB, strDLL, intStrt, intEnd, strVisitorTypes, xmlLocation, bDebuggingFlag).ToString();
+        }
+
+        /// <summary>
+        /// Runs the receive form and gives its status text: the batches received of each kind, or
+        /// the error that stopped it.
+        /// </summary>
+        public string Web_CallReceiveTheDataProcedureForm(string sGuid, string sProcessToRun, int iBatchesToRetrieve, byte bDebuggingFlag, string sAccessDB, string sWorkDBLocation)
+        {
+            using (ReceiveDataForm frm = new ReceiveDataForm(sGuid, sProcessToRun, iBatchesToRetrieve, bDebuggingFlag, sWorkDBLocation))
+            {
+                frm.ShowDialog();
+                return frm.strStatus;
+            }
         }
 
         /// <summary>
