@@ -5,8 +5,8 @@
 CREATE TABLE General (SupportID TEXT);
 INSERT INTO General VALUES ('CPH-10001');
 
-CREATE TABLE ParishInfo (ChurchName TEXT, ChurchCity TEXT, ChurchState TEXT, CustomerWebToken TEXT, Finance TEXT, DatabaseGUID TEXT);
-INSERT INTO ParishInfo VALUES ('Grace Church', 'Springfield', 'IL', 'TOKEN-10001', ' ', '{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}');
+CREATE TABLE ParishInfo (ChurchName TEXT, ChurchCity TEXT, ChurchState TEXT, CustomerWebToken TEXT, Finance TEXT, FinanceCheckedOutBy TEXT, FinanceCheckedOutDTG TEXT, DatabaseGUID TEXT);
+INSERT INTO ParishInfo VALUES ('Grace Church', 'Springfield', 'IL', 'TOKEN-10001', ' ', NULL, NULL, '{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}');
 
 CREATE TABLE UserDefinedField (FieldID INTEGER PRIMARY KEY, DisplayText TEXT);
 INSERT INTO UserDefinedField VALUES (1, 'Worship');
@@ -58,3 +58,16 @@ INSERT INTO UserSecurity VALUES ('old', 'old1', 'Peter', 'Clark', 0, 1, 0, 1);
 CREATE TABLE WebToolsDeletions (DeletionID INTEGER PRIMARY KEY, RecordID INTEGER, IDType TEXT, IsWebSyncRequired YESNO);
 INSERT INTO WebToolsDeletions VALUES (1, 6, 'PID', 1);
 INSERT INTO WebToolsDeletions VALUES (2, 4, 'EventID', 1);
+
+-- Finance: the tables checked out and brought back by the finance-only restore.
+CREATE TABLE Account (AccountID INTEGER PRIMARY KEY, AccountNumber TEXT, Name TEXT, AccountType TEXT, Balance CURRENCY);
+INSERT INTO Account VALUES (1, '1000', 'Checking', 'Asset', 5200.50);
+INSERT INTO Account VALUES (2, '4000', 'Offerings', 'Income', 0);
+INSERT INTO Account VALUES (3, '5000', 'Utilities', 'Expense', 0);
+
+CREATE TABLE Journal (JournalID INTEGER PRIMARY KEY, JournalDate DATETIME, Memo TEXT);
+INSERT INTO Journal VALUES (1, '2026-11-01', 'Sunday offering');
+
+CREATE TABLE JournalDetail (DetailID INTEGER PRIMARY KEY, JournalID INTEGER, AccountID INTEGER, Amount CURRENCY);
+INSERT INTO JournalDetail VALUES (1, 1, 1, 850.00);
+INSERT INTO JournalDetail VALUES (2, 1, 2, -850.00);
