@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -121,6 +122,56 @@ namespace BririMex.Tests
             Point(true, mPort, "", "secret");
             Assert.False(new FTP_Class(true).RetreiveNewAccountInfo());
             Assert.True(new FTP_Class(false).RetreiveNewAccountInfo());
+        }
+    
+        /// <summary>A database backup with the upload box checked; gives the status, the label when the
+        /// closing message shows, and that message.</summary>
+        private string[] BackUpAndUpload(string db)
+        {
+            string label = null;
+            var drv = new FormDriver { FileToGive = Path.Combine(mDir, "x") };
+            drv.Answer = m =>
+            {
+                if (m.StartsWith("The backup was"))
+                    foreach (Form f in Application.OpenForms)
+                        if (f is frmBackUpForm) label = FormDriver.Ctl<Label>(f, "lblBackupInfoLabel4DB").Text;
+                return DialogResult.Yes;
+            };
+            string status = drv.Then(f => { Assert.True(FormDriver.Ctl<CheckBox>(f, "chkFTPbackUp2Server").Visible); FormDriver.Click(f, "chkFTPbackUp2Server"); })
+                .Then(f => FormDriver.Ctl<RadioButton>(f, "rdoChooseDBLocationDuringBackup").Checked = true)
+                .Then(f => FormDriver.Click(f, "btnBackupDatabase")).Run(db, mDir, 1);
+            return new[] { status, label, drv.Messages.Find(m => m.StartsWith("The backup was")) };
+        }
+
+        [Fact]
+        public void BackupWithTheUploadBoxLandsOnTheServerAndIsMarkedUploaded()
+        {
+            string db = FinanceTests.ChurchDb(mDir, "church");
+            string[] result = BackUpAndUpload(db);
+            string zip = result[0].Split('\t')[2];
+
+            Assert.Equal("BACKUP DATABASE\t1\t" + zip, result[0]);
+            Assert.Equal(new[] { "Successfully uploaded the database to RENVATRA", "The backup was successfully created and uploaded to RENVATRA!" }, result.Skip(1));
+            string landed = Path.Combine(mDir, "srv", Path.GetFileName(zip));
+            Assert.Equal(File.ReadAllBytes(zip), File.ReadAllBytes(landed));
+            Assert.Equal(new VelroLor().GetHashValueForFile(zip), File.ReadAllText(landed + ".txt"));
+            Assert.Equal("True", FinanceTests.Run(db, "SELECT UploadedToServer FROM BackupHistory"));
+        }
+
+        [Fact]
+        public void FailedUploadOrServerDownKeepsTheBackupAndSaysSo()
+        {
+            string db = FinanceTests.ChurchDb(mDir, "church");
+            Point(false, mPort, "church", "wrong");
+            string[] wrong = BackUpAndUpload(db);
+            mServer.Kill();
+            mServer.WaitForExit();
+            string[] down = BackUpAndUpload(db);
+
+            const string NOT_UPLOADED = "The backup was successfully created; however, this file could not be uploaded to RENVATRA.";
+            Assert.Equal(new[] { "Unable to upload the database to RENVATRA!", NOT_UPLOADED }, wrong.Skip(1));
+            Assert.Equal(new[] { "Problems with contacting FTP Server.  Contact WELVANIX...", NOT_UPLOADED }, down.Skip(1));
+            Assert.All(new[] { wrong[0], down[0] }, s => Assert.True(File.Exists(s.Split('\t')[2]) && s.StartsWith("BACKUP DATABASE\t0\t")));
         }
     }
 }
