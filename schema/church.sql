@@ -16,17 +16,25 @@ INSERT INTO UserDefinedField VALUES (4, 'Youth Group');
 INSERT INTO UserDefinedField VALUES (5, 'Bible Study');
 INSERT INTO UserDefinedField VALUES (6, 'Shirt Size');
 
-CREATE TABLE Household (HouseID INTEGER PRIMARY KEY, Name TEXT);
-INSERT INTO Household VALUES (1, 'Adams, John & Mary');
-INSERT INTO Household VALUES (2, 'Baker, Ruth');
-INSERT INTO Household VALUES (3, 'Clark, Peter');
+CREATE TABLE Household (HouseID INTEGER PRIMARY KEY, Name TEXT, PictureFile TEXT);
+INSERT INTO Household VALUES (1, 'Adams, John & Mary', 'H-CPH-1-{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}.jpg');
+INSERT INTO Household VALUES (2, 'Baker, Ruth', NULL);
+INSERT INTO Household VALUES (3, 'Clark, Peter', NULL);
 
-CREATE TABLE Person (PersonID INTEGER PRIMARY KEY, HouseID INTEGER, FirstName TEXT, MiddleName TEXT, Nickname TEXT, LastName TEXT, NameSuffix TEXT, Sequence INTEGER, SundaySchoolGrade TEXT, IsMember YESNO, Sex TEXT, RemovedBy TEXT, MemberParticipation TEXT, IsWebSyncRequired YESNO);
-INSERT INTO Person VALUES (1, 1, 'John', 'Q', 'Jack', 'Adams', 'Jr', 1, '', 1, 'M', '', 'M', 1);
-INSERT INTO Person VALUES (2, 1, 'Mary', NULL, NULL, 'Adams', NULL, 2, '', 1, 'F', NULL, 'M', 1);
-INSERT INTO Person VALUES (3, 1, 'Tim', NULL, NULL, 'Adams', NULL, 3, '4', 0, 'M', NULL, 'V', 1);
-INSERT INTO Person VALUES (4, 2, 'Ruth', 'Ann', NULL, 'Baker', NULL, 1, '', 1, 'F', 'Moved', 'M', 1);
-INSERT INTO Person VALUES (5, 3, 'Peter', NULL, 'Pete', 'Clark', 'Sr', 1, '', 0, 'M', NULL, 'V', 0);
+CREATE TABLE Person (PersonID INTEGER PRIMARY KEY, HouseID INTEGER, FirstName TEXT, MiddleName TEXT, Nickname TEXT, LastName TEXT, NameSuffix TEXT, Sequence INTEGER, SundaySchoolGrade TEXT, IsMember YESNO, Sex TEXT, RemovedBy TEXT, MemberParticipation TEXT, IsWebSyncRequired YESNO, PictureFile TEXT);
+INSERT INTO Person VALUES (1, 1, 'John', 'Q', 'Jack', 'Adams', 'Jr', 1, '', 1, 'M', '', 'M', 1, 'P-CPH-1-{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}.png');
+INSERT INTO Person VALUES (2, 1, 'Mary', NULL, NULL, 'Adams', NULL, 2, '', 1, 'F', NULL, 'M', 1, 'P-CPH-2-{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}.png');
+INSERT INTO Person VALUES (3, 1, 'Tim', NULL, NULL, 'Adams', NULL, 3, '4', 0, 'M', NULL, 'V', 1, NULL);
+INSERT INTO Person VALUES (4, 2, 'Ruth', 'Ann', NULL, 'Baker', NULL, 1, '', 1, 'F', 'Moved', 'M', 1, NULL);
+INSERT INTO Person VALUES (5, 3, 'Peter', NULL, 'Pete', 'Clark', 'Sr', 1, '', 0, 'M', NULL, 'V', 0, NULL);
+
+-- Images: the file names under the Photos folder beside the database (P-, H-, I-CPH-<id>-<key>),
+-- attachments under the Attachments folder.
+CREATE TABLE SchedulerInventory (InventoryID INTEGER PRIMARY KEY, ItemName TEXT, PictureFile TEXT);
+INSERT INTO SchedulerInventory VALUES (1, 'Projector', 'I-CPH-1-church.png');
+INSERT INTO SchedulerInventory VALUES (2, 'Folding tables', NULL);
+
+CREATE TABLE Attachment (AttachmentID INTEGER PRIMARY KEY, Description TEXT, AttachmentFile TEXT);
 
 CREATE TABLE Event (EventID INTEGER PRIMARY KEY, EventName TEXT, Type1 TEXT, Type2 TEXT, Type3 TEXT, Type4 TEXT, Type5 TEXT, IsActive YESNO, IsWebSyncRequired YESNO, IsEnrolleeWebSyncRequired YESNO);
 INSERT INTO Event VALUES (1, 'Sunday Worship', 'Worship', NULL, NULL, NULL, NULL, 1, 1, 1);

@@ -25,14 +25,14 @@ namespace BririMex
         // and TableValues: Person, Household, SchedulerInventory, Attachment.
         private string[,] strTablesWithImagesToZipUp = new string[,] {
             { "Person", "PictureFile", "Photos", "PersonID" },
-            { "Household", "PictureFile", "Photos", "HouseholdID" },
+            { "Household", "PictureFile", "Photos", "HouseID" },
             { "SchedulerInventory", "PictureFile", "Photos", "InventoryID" },
             { "Attachment", "AttachmentFile", "Attachments", "AttachmentID" } };
 
         // Attachments carry no table prefix, so they have no record to link a file back to.
         private string[] strTableSQLCommandsForExaimingMissingOrBrknPtrs = new string[] {
             "SELECT PersonID, PictureFile FROM Person",
-            "SELECT HouseholdID, PictureFile FROM Household",
+            "SELECT HouseID, PictureFile FROM Household",
             "SELECT InventoryID, PictureFile FROM SchedulerInventory",
             "" };
 
@@ -259,13 +259,13 @@ namespace BririMex
                 if (intPointerToTable == TableValues.PersonTable)
                 {
                     NameOfTableToPlaceIntoListView = "Person";
-                    SQLcommand = "SELECT PersonID, PictureFile, FirstName, LastName, HouseholdID FROM Person ORDER BY LastName, FirstName";
+                    SQLcommand = "SELECT PersonID, PictureFile, FirstName, LastName, HouseID FROM Person ORDER BY LastName, FirstName";
                     sColumnNamesForListView = new string[] { "ID", "Image", "In database:On drive", "First Name", "Last Name" };
                 }
                 else if (intPointerToTable == TableValues.HouseholdTable)
                 {
                     NameOfTableToPlaceIntoListView = "Household";
-                    SQLcommand = "SELECT HouseholdID, PictureFile, HouseholdName, HouseholdID FROM Household ORDER BY HouseholdName";
+                    SQLcommand = "SELECT HouseID, PictureFile, Name, HouseID FROM Household ORDER BY Name";
                     sColumnNamesForListView = new string[] { "ID", "Image", "In database:On drive", "Household" };
                 }
                 else if (intPointerToTable == TableValues.InventoryTable)
