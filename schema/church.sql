@@ -5,8 +5,8 @@
 CREATE TABLE General (SupportID TEXT);
 INSERT INTO General VALUES ('CPH-10001');
 
-CREATE TABLE ParishInfo (ChurchName TEXT, ChurchCity TEXT, ChurchState TEXT, CustomerWebToken TEXT, Finance TEXT);
-INSERT INTO ParishInfo VALUES ('Grace Church', 'Springfield', 'IL', 'TOKEN-10001', ' ');
+CREATE TABLE ParishInfo (ChurchName TEXT, ChurchCity TEXT, ChurchState TEXT, CustomerWebToken TEXT, Finance TEXT, DatabaseGUID TEXT);
+INSERT INTO ParishInfo VALUES ('Grace Church', 'Springfield', 'IL', 'TOKEN-10001', ' ', '{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B}');
 
 CREATE TABLE UserDefinedField (FieldID INTEGER PRIMARY KEY, DisplayText TEXT);
 INSERT INTO UserDefinedField VALUES (1, 'Worship');

@@ -920,6 +920,8 @@ namespace BririMex
                                 foreach (ZipEntry eEachZippedFile in zip)
                                 {
                                     intCntrb = RunProgressBar(lngFilesToRestore, intMod, intCntrb, pgbTemp);
+                                    // The hash listing is not a file of the church.
+                                    if (eEachZippedFile.FileName.ToUpper() == HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE.ToUpper()) continue;
 
                                     // Dictionary keys are upper-case entry names. Entries found
                                     // there go back to the folder recorded for that image.

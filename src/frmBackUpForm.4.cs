@@ -922,7 +922,7 @@ namespace BririMex
                         foreach (KeyValuePair<string, FileAttributesForFilesToBackUpClass> item in dctImageDictionary)
                         {
                             item.Value.lngFileSize = GetFileSize(item.Value.strFileNameAndLocation);
-                            item.Value.strHashValue = cmn.GetHashValueForFile(item.Value.strFileNameAndLocation, true, "MD5");
+                            item.Value.strHashValue = (item.Value.lngFileSize == -1) ? "" : cmn.GetHashValueForFile(item.Value.strFileNameAndLocation, true, "MD5");
                         }
                         FillDictionaryWithAllImagesOnDrive();
                     }
