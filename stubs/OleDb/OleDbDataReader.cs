@@ -8,6 +8,7 @@ namespace System.Data.OleDb
     public sealed class OleDbDataReader : IDisposable
     {
         private readonly SqliteDataReader rdr;
+        private bool bolOnRow;
 
         internal OleDbDataReader(SqliteDataReader rdr)
         {
@@ -22,7 +23,7 @@ namespace System.Data.OleDb
 
         public bool Read()
         {
-            return rdr.Read();
+            return bolOnRow = rdr.Read();
         }
 
         public string GetName(int i)
@@ -55,6 +56,9 @@ namespace System.Data.OleDb
 
         public object GetValue(int i)
         {
+            // As with Jet, there is nothing to read before the first row or after the last.
+            if (!bolOnRow)
+                throw new InvalidOperationException("No data exists for the row/column.");
             try
             {
                 return rdr.GetValue(i);

@@ -68,11 +68,11 @@ namespace BririMex.Tests
             string[] status = BackUp(drv).Split('\t');
 
             Assert.Equal(new[] { "BACKUP PHOTOS", "1" }, status.Take(2));
-            Assert.Matches(@"SSBU-\{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B\}_\d{8}_\d{6}\.PTS$", status[2]);
+            Assert.Matches(@"SSBU-\{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B\}_\d{8}\.PTS$", status[2]);
             using (ZipFile z = ZipFile.Read(status[2]))
             {
                 Assert.Equal(new[] { Path.GetFileName(Img("H", 1, ".jpg")), "HashValues.HVTXT", "I-CPH-1-church.png", Path.GetFileName(Img("P", 1, ".png")) },
-                    z.EntryFileNames.OrderBy(n => n));
+                    z.EntryFileNames.OrderBy(n => n, StringComparer.Ordinal));
                 var ms = new MemoryStream();
                 z["HashValues.HVTXT"].Extract(ms);
                 Assert.Contains("I-CPH-1-CHURCH.PNG\t" + new VelroLor().GetHashValueForFile(Path.Combine(mPhotos, "I-CPH-1-church.png")), System.Text.Encoding.ASCII.GetString(ms.ToArray()));
@@ -139,8 +139,9 @@ namespace BririMex.Tests
         {
             string zip = BackUp().Split('\t')[2];
             object[] seen = null;
-            Drv()
-                .Then(f => FormDriver.Ctl<MonthCalendar>(f, "monthCalendar4Photos").SetDate(DateTime.Today))
+            var drv = Drv();
+            drv.Then(f => typeof(MonthCalendar).GetMethod("OnDateSelected", Any).Invoke(FormDriver.Ctl<MonthCalendar>(f, "monthCalendar4Photos"),
+                    new object[] { new DateRangeEventArgs(DateTime.Today, DateTime.Today) }))
                 .Then(f => FormDriver.Ctl<TabControl>(f, "tabControl1").SelectedTab = FormDriver.Ctl<TabPage>(f, "tabForImageWork"))
                 .Then(f => seen = new object[] {
                     FormDriver.Ctl<ListBox>(f, "lbxPreviousPhotoBackups").Items[0],
@@ -151,6 +152,7 @@ namespace BririMex.Tests
                     FormDriver.Ctl<RichTextBox>(f, "rtxtImageZipFileInfo").Text.Split('\t')[4] })
                 .Run(mDb, mDocs, 2);
 
+            Assert.DoesNotContain(drv.Messages, m => m.StartsWith("EXC"));
             Assert.Equal(new object[] { zip, DateTime.Today, zip, zip, true, GUID }, seen);
         }
 
@@ -179,11 +181,12 @@ namespace BririMex.Tests
                 })
                 .Then(f => pick(f, "3"))
                 .Then(f => { shown = FormDriver.Ctl<PictureBox>(f, "pbxCurrentImage").ImageLocation; pick(f, "1"); backupShown = FormDriver.Ctl<PictureBox>(f, "pbxBackupImage").Image != null; })
-                .Then(f => FormDriver.Ctl<RadioButton>(f, "rdoRestoreSelectedFiles").Checked = true)
+                .Then(f => { FormDriver.Ctl<RadioButton>(f, "rdoRestoreSelectedFiles").Checked = true; FormDriver.Click(f, "rdoRestoreSelectedFiles"); })
                 .Then(f => pick(f, "1"))
-                .Then(f => { Sql("UPDATE Person SET PictureFile = 'ruth.jpg' WHERE PersonID = 4"); FormDriver.Ctl<RadioButton>(f, "rdoFixBrokenPointers").Checked = true; })
+                .Then(f => { Sql("UPDATE Person SET PictureFile = 'ruth.jpg' WHERE PersonID = 4"); FormDriver.Ctl<RadioButton>(f, "rdoFixBrokenPointers").Checked = true; FormDriver.Click(f, "rdoFixBrokenPointers"); })
                 .Run(mDb, mDocs, 2);
 
+            Assert.DoesNotContain(drv.Messages, m => m.StartsWith("EXC"));
             Assert.Equal("1=Yes:No,2=Yes:No,3= No:Yes,4= No:Yes,5= No:No", rows);
             Assert.Equal(Path.GetFileName(Img("P", 3, ".jpg")) + "," + Path.GetFileName(Img("P", 4, ".jpg")), orphans);
             Assert.Equal(Path.GetFileName(john), onlyInBackup);
