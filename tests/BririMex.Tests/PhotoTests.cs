@@ -44,7 +44,9 @@ namespace BririMex.Tests
             }
         }
 
-        private string Img(string prefix, int id, string ext) { return Path.Combine(mPhotos, prefix + "-CPH-" + id + "-" + GUID + ext); }
+        private static string Nm(string prefix, int id, string ext) { return prefix + "-CPH-" + id + "-" + GUID + ext; }
+
+        private string Img(string prefix, int id, string ext) { return Path.Combine(mPhotos, Nm(prefix, id, ext)); }
 
         private static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Any).GetValue(o); }
 
@@ -71,14 +73,14 @@ namespace BririMex.Tests
             Assert.Matches(@"SSBU-\{6F1C2A3B-4D5E-4F60-8A9B-0C1D2E3F4A5B\}_\d{8}\.PTS$", status[2]);
             using (ZipFile z = ZipFile.Read(status[2]))
             {
-                Assert.Equal(new[] { Path.GetFileName(Img("H", 1, ".jpg")), "HashValues.HVTXT", "I-CPH-1-church.png", Path.GetFileName(Img("P", 1, ".png")) },
+                Assert.Equal(new[] { Nm("H", 1, ".jpg"), "HashValues.HVTXT", "I-CPH-1-church.png", Nm("P", 1, ".png") },
                     z.EntryFileNames.OrderBy(n => n, StringComparer.Ordinal));
                 var ms = new MemoryStream();
                 z["HashValues.HVTXT"].Extract(ms);
                 Assert.Contains("I-CPH-1-CHURCH.PNG\t" + new VelroLor().GetHashValueForFile(Path.Combine(mPhotos, "I-CPH-1-church.png")), System.Text.Encoding.ASCII.GetString(ms.ToArray()));
             }
             Assert.Contains("1 image does not exist!  Therefore, it will not be placed in the backup file.", drv.Messages);
-            Assert.Contains("\t" + Path.GetFileName(Img("P", 2, ".png")).ToUpper(), File.ReadAllText(Path.Combine(mDir, "church", "MissingFiles.txt")));
+            Assert.Contains("\t" + Nm("P", 2, ".png").ToUpper(), File.ReadAllText(Path.Combine(mDir, "church", "MissingFiles.txt")));
             Assert.Equal("PHOTOS|1", Sql("SELECT BackupType || '|' || Verified FROM BackupHistory"));
         }
 
@@ -99,7 +101,7 @@ namespace BririMex.Tests
             string zip = BackUp().Split('\t')[2];
             using (ZipFile z = ZipFile.Read(zip))
             {
-                z.AddEntry(Path.GetFileName(Img("P", 9, ".png")), "not named");
+                z.AddEntry(Nm("P", 9, ".png"), "not named");
                 z.Save();
             }
             string john = Img("P", 1, ".png"), house = Img("H", 1, ".jpg"), item = Path.Combine(mPhotos, "I-CPH-1-church.png");
@@ -129,8 +131,8 @@ namespace BririMex.Tests
             Assert.True(File.Exists(Img("P", 9, ".png")));
             Assert.Contains("There are 2 image(s) to restore; however,  only 1 image(s) were restored!", drv.Messages);
             string log = File.ReadAllText(Path.Combine(mDir, "church", "SSRestorePhotosIssues.txt"));
-            Assert.Contains("These files did not exist on the drive and also did not exist in the backup:\n\t" + Path.GetFileName(Img("P", 2, ".png")).ToUpper(), log);
-            Assert.Contains(Path.GetFileName(Img("P", 9, ".png")) + " not found in SS", File.ReadAllText(Path.Combine(mDir, "church", "SSRestorationHistory.txt")));
+            Assert.Contains("These files did not exist on the drive and also did not exist in the backup:\n\t" + Nm("P", 2, ".png").ToUpper(), log);
+            Assert.Contains(Nm("P", 9, ".png") + " not found in SS", File.ReadAllText(Path.Combine(mDir, "church", "SSRestorationHistory.txt")));
             Assert.False(File.Exists(Path.Combine(mDir, "church", "Attachments", "HashValues.HVTXT")));
         }
 
@@ -188,17 +190,17 @@ namespace BririMex.Tests
 
             Assert.DoesNotContain(drv.Messages, m => m.StartsWith("EXC"));
             Assert.Equal("1=Yes:No,2=Yes:No,3= No:Yes,4= No:Yes,5= No:No", rows);
-            Assert.Equal(Path.GetFileName(Img("P", 3, ".jpg")) + "," + Path.GetFileName(Img("P", 4, ".jpg")), orphans);
+            Assert.Equal(Nm("P", 3, ".jpg") + "," + Nm("P", 4, ".jpg"), orphans);
             Assert.Equal(Path.GetFileName(john), onlyInBackup);
-            Assert.EndsWith(Path.GetFileName(Img("P", 3, ".jpg")), shown);
+            Assert.EndsWith(Nm("P", 3, ".jpg"), shown);
             Assert.True(backupShown);
             Assert.True(File.Exists(john));
-            Assert.Equal(Path.GetFileName(Img("P", 3, ".jpg")) + "|" + Path.GetFileName(Img("P", 4, ".jpg")),
+            Assert.Equal(Nm("P", 3, ".jpg") + "|" + Nm("P", 4, ".jpg"),
                 Sql("SELECT (SELECT PictureFile FROM Person WHERE PersonID = 3) || '|' || (SELECT PictureFile FROM Person WHERE PersonID = 4)"));
             Assert.Contains("There were 1 record with no image pointers and 1 record with broken image pointers that were fixed!", drv.Messages);
             string history = File.ReadAllText(Path.Combine(mDir, "church", "SSRestorationHistory.txt"));
-            Assert.Contains("\tCreated pointer for " + Path.GetFileName(Img("P", 3, ".jpg")), history);
-            Assert.Contains("\truth.jpg replaced with " + Path.GetFileName(Img("P", 4, ".jpg")) + " for ID = 4", history);
+            Assert.Contains("\tCreated pointer for " + Nm("P", 3, ".jpg"), history);
+            Assert.Contains("\truth.jpg replaced with " + Nm("P", 4, ".jpg") + " for ID = 4", history);
         }
 
         [Fact]
