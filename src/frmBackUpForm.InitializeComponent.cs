@@ -1608,6 +1608,7 @@ namespace BririMex
             this.lbxBackupFileListing.Size = new System.Drawing.Size(300, 134);
             this.lbxBackupFileListing.TabIndex = 13;
             this.lbxBackupFileListing.Visible = false;
+            this.lbxBackupFileListing.Click += new System.EventHandler(this.lbxBackupFileListing_Click);
             // 
             // lblFileNameToRestore4FileSelectedFromDriveInfo
             // 

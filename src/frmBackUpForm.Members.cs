@@ -355,5 +355,15 @@ namespace BririMex
                 return ofd.ShowDialog() == DialogResult.OK ? ofd.FileName : "";
             }
         }
+
+        /// <summary>
+        /// The backup file picked among those found in a folder of the drive tab is the one its
+        /// restore button restores.
+        /// </summary>
+        private void lbxBackupFileListing_Click(object sender, EventArgs e)
+        {
+            if (lbxBackupFileListing.SelectedItem != null)
+                lblFileNameToRestore4FileSelectedFromDriveInfo.Text = lbxBackupFileListing.SelectedItem.ToString();
+        }
     }
 }

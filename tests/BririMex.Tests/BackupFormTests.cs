@@ -341,7 +341,7 @@ namespace BririMex.Tests
                 .Then(f => FormDriver.Click(f, "chkLookForBackupFiles"))
                 .Then(f => dbl(f, FormDriver.Ctl<ListBox>(f, "lbxPath").Items[0]))
                 .Then(f => seen.Add(string.Join(",", FormDriver.Ctl<ListBox>(f, "lbxBackupFileListing").Items.Cast<string>())))
-                .Then(f => { FormDriver.Ctl<Label>(f, "lblFileNameToRestore4FileSelectedFromDriveInfo").Text = Path.GetFileName(zip); FormDriver.Click(f, "btnRestoreSelectedFileFromFoundZipFileInDriveInfoTab"); })
+                .Then(f => { FormDriver.Ctl<ListBox>(f, "lbxBackupFileListing").SelectedItem = Path.GetFileName(zip); FormDriver.Click(f, "lbxBackupFileListing"); FormDriver.Click(f, "btnRestoreSelectedFileFromFoundZipFileInDriveInfoTab"); })
                 .Run(mDb, mDocs, 1);
 
             Assert.StartsWith(Path.GetPathRoot(mDir) + "\t", seen[0]);

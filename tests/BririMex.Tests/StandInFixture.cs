@@ -7,6 +7,10 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Xunit;
 
+// The forms' tests answer dialogs through Application.OpenForms and the tests share the settings,
+// so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BririMex.Tests
 {
     /// <summary>
