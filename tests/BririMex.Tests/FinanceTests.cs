@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using Mono.Data.Sqlite;
 using Xunit;
 
-// The form tests answer dialogs from a timer that sees every open form, so no two tests run at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace BririMex.Tests
 {
     /// <summary>
