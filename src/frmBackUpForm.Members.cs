@@ -53,7 +53,7 @@ namespace BririMex
         private const string HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE = "HashValues.HVTXT";
         private const string MDB_PRIORDB_GENERIC_NAME = "PriorDatabase.MDB";
         private const string RESTORATION_HISTORY_FILE = "SSRestorationHistory.txt";
-        private const string SHEPHERDS_STAFF_INI_FILENAME = "Staff8.ini";
+        private const string SHEPHERDS_STAFF_INI_FILENAME = VelroLor.SHEPHERDS_STAFF_INI_FILENAME;
         private const string PRE_CONNECTION_STRING = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=";
         private const string POST_CONNECTION_STRING = ";";
         private const string PRE_STRING_FOR_ERROR_MESSAGE = "Error: ";
