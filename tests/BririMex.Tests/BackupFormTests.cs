@@ -27,6 +27,15 @@ namespace BririMex.Tests
         private bool mBusy;
         private Form mHandled;
 
+        /// <summary>
+        /// Mono's file dialogs open in the last folder they remember (~/.mono/mwf_config); one that
+        /// no longer exists stops the dialog, so each run starts without that memory.
+        /// </summary>
+        static FormDriver()
+        {
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
+        }
+
         public FormDriver Then(Action<Form> step) { mSteps.Enqueue(step); return this; }
 
         public string Run(string db, string docs, byte option, bool admin = true)
