@@ -40,6 +40,8 @@ namespace BririMex.Tests
 
         public string Run(string db, string docs, byte option, bool admin = true)
         {
+            // The form asks the web service for the support status: no service is at this address.
+            Properties.Settings.Default["SSWebServiceAddress"] = "http://127.0.0.1:9/SSWebService.svc";
             using (Timer timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) => Tick();
@@ -117,7 +119,6 @@ namespace BririMex.Tests
 
         public BackupFormTests()
         {
-            Properties.Settings.Default["SSWebServiceAddress"] = "http://127.0.0.1:9/SSWebService.asmx";
             mDocs = Directory.CreateDirectory(Path.Combine(mDir, "docs")).FullName;
             mDb = MakeDb("church", "Church.MDB", GUID);
         }

@@ -20,7 +20,6 @@ namespace BririMex.Tests
         /// <summary>The example church database and its images (P-CPH-2 named but missing, P-CPH-3 on disk unnamed).</summary>
         public PhotoTests()
         {
-            Properties.Settings.Default["SSWebServiceAddress"] = "http://127.0.0.1:9/SSWebService.asmx";
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "schema", "church.sql"))) root = Path.GetDirectoryName(root);
             mDocs = Directory.CreateDirectory(Path.Combine(mDir, "docs")).FullName;
