@@ -16,7 +16,7 @@ namespace BririMex.Tests
     public class FtpTests : IDisposable
     {
         private readonly string mDir = Path.Combine(Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
-        private readonly int mPort = FreePort();
+        private readonly int mPort = StandInFixture.FreePort();
         private readonly Process mServer;
 
         public FtpTests()
@@ -39,15 +39,6 @@ namespace BririMex.Tests
             if (!mServer.HasExited) mServer.Kill();
             mServer.WaitForExit();
             Directory.Delete(mDir, true);
-        }
-
-        internal static int FreePort()
-        {
-            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
 
         private static bool Answers(int port)
@@ -114,7 +105,7 @@ namespace BririMex.Tests
         [Fact]
         public void InternalFlagPicksTheInternalSettings()
         {
-            Point(false, FreePort(), "church", "secret");
+            Point(false, StandInFixture.FreePort(), "church", "secret");
             Assert.True(new FTP_Class(true).RetreiveNewAccountInfo());
             Assert.False(new FTP_Class(false).RetreiveNewAccountInfo());
 

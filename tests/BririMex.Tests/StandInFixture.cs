@@ -68,7 +68,7 @@ namespace BririMex.Tests
             Properties.Settings.Default["SSWebServiceAddress"] = WebServiceAddress;
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
