@@ -85,6 +85,9 @@ namespace StandIn
 
         #region Licence: always refused
 
+        /// <summary>The end date a refused contract gives: long past, as no contract is in force.</summary>
+        private static readonly DateTime NoContractEndDate = new DateTime(1900, 1, 1);
+
         private static int Refuse(string strAccount, string strCustomerWebToken, ref string strError)
         {
             if (!string.IsNullOrEmpty(strCustomerWebToken))
@@ -103,6 +106,7 @@ namespace StandIn
         {
             bSupportIsActive = false;
             bNoSupportContractFound = true;
+            dteContractEndDate = NoContractEndDate;
             strCustomerWebToken = "";
             strError = "No support contract found for account " + strCPHARAccount;
             return false;
@@ -110,6 +114,7 @@ namespace StandIn
 
         public int CheckSupportContractStatus(string strCPHARAccount, string strCustomerWebToken, ref DateTime dteContractEndDate, ref string strError)
         {
+            dteContractEndDate = NoContractEndDate;
             return Refuse(strCPHARAccount, strCustomerWebToken, ref strError);
         }
 

@@ -23,6 +23,8 @@ namespace BririMex.Tests
         public Func<string, DialogResult> Answer = m => DialogResult.Yes;
         public string FileToGive;
         public string FolderToMake;
+        /// <summary>The form asks the web service for the support status: by default no service is at this address.</summary>
+        public string WebService = "http://127.0.0.1:9/SSWebService.svc";
         private readonly Queue<Action<Form>> mSteps = new Queue<Action<Form>>();
         private bool mBusy;
         private Form mHandled;
@@ -40,8 +42,7 @@ namespace BririMex.Tests
 
         public string Run(string db, string docs, byte option, bool admin = true)
         {
-            // The form asks the web service for the support status: no service is at this address.
-            Properties.Settings.Default["SSWebServiceAddress"] = "http://127.0.0.1:9/SSWebService.svc";
+            Properties.Settings.Default["SSWebServiceAddress"] = WebService;
             using (Timer timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) => Tick();

@@ -11,16 +11,20 @@ using Xunit;
 namespace BririMex.Tests
 {
     /// <summary>
-    /// FTP upload of a backup against Debian's pyftpdlib started on a free loopback port.
+    /// FTP upload of a backup against Debian's pyftpdlib started on a free loopback port; the backup
+    /// form asks the web-service stand-in for the support contract, which it refuses.
     /// </summary>
+    [Collection("StandIn")]
     public class FtpTests : IDisposable
     {
+        private readonly StandInFixture mStandIn;
         private readonly string mDir = Path.Combine(Path.GetTempPath(), "ftp" + Guid.NewGuid().ToString("N"));
         private readonly int mPort = StandInFixture.FreePort();
         private readonly Process mServer;
 
-        public FtpTests()
+        public FtpTests(StandInFixture standIn)
         {
+            mStandIn = standIn;
             Directory.CreateDirectory(Path.Combine(mDir, "srv"));
             Directory.CreateDirectory(Path.Combine(mDir, "verify"));
             ProcessStartInfo psi = new ProcessStartInfo("/usr/bin/python3",
@@ -120,7 +124,7 @@ namespace BririMex.Tests
         private string[] BackUpAndUpload(string db)
         {
             string label = null;
-            var drv = new FormDriver { FileToGive = Path.Combine(mDir, "x") };
+            var drv = new FormDriver { FileToGive = Path.Combine(mDir, "x"), WebService = mStandIn.WebServiceAddress };
             drv.Answer = m =>
             {
                 if (m.StartsWith("The backup was"))
