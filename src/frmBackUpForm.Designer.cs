@@ -405,6 +405,10 @@ namespace BririMex
                 monthCalendar4DB.SelectionStart = DateTime.Now.AddDays(1.0);
             }
 
+            clsEnvironmentVariableValues.SSDatabasePath = CombineOrSplitApartPaths(strDBPath, null, 1, false);
+            clsEnvironmentVariableValues.SSDatabaseFullName = strDBPath;
+            clsEnvironmentVariableValues.SSDatabaseName = CombineOrSplitApartPaths(strDBPath, null, 2, false);
+            dctDriveInfo = GetDriveFreeSpaceAndURIinfo();
             ListBox lbxTempPreviousBackups = lbxPreviousDBBackups;
             if (gbytViewingOption != 3)
             {
@@ -421,9 +425,6 @@ namespace BririMex
                 }
 
                 VelroLor welvanix = new VelroLor();
-                clsEnvironmentVariableValues.SSDatabasePath = CombineOrSplitApartPaths(strDBPath, null, 1, false);
-                clsEnvironmentVariableValues.SSDatabaseFullName = strDBPath;
-                clsEnvironmentVariableValues.SSDatabaseName = CombineOrSplitApartPaths(strDBPath, null, 2, false);
                 clsEnvironmentVariableValues.SSBackUpUserID = strUserID;
                 clsEnvironmentVariableValues.MachineName = welvanix.GetMachineName();
 
@@ -454,7 +455,6 @@ namespace BririMex
                     chkFTPbackUp2Server.Enabled = false;
                 }
 
-                dctDriveInfo = GetDriveFreeSpaceAndURIinfo();
                 GetInfoForComments();
 
                 try
@@ -576,6 +576,7 @@ namespace BririMex
                 tabControl1.TabPages.Remove(tabForBackingUpDB);
                 tabControl1.TabPages.Remove(tabForExpert);
                 tabControl1.TabPages.Remove(tabForRestoringDB);
+                strBackUpExtension = ZIP_FILE_EXTENSION_FOR_MDB;
             }
 
             if (!bolRunActiveFormCode)

@@ -444,7 +444,7 @@ namespace BririMex
 
 			if (File.Exists(strFileName))
 			{
-				if (gbytViewingOption == NonNumericConstants.cnstCodeBackupDB)
+				if (gbytViewingOption != NonNumericConstants.cnstCodeBackupPhotos)
 				{
 					chkRestoreThisFile.Checked=true;
 					lblFileNameToRestore4DB.Text=dctLookingForBackupFiles[lblFileNameToRestore4FileSelectedFromDriveInfo.Text.ToUpper()].FullName;
@@ -545,10 +545,7 @@ namespace BririMex
 		{
 			if (chkRestoreThisFile.Checked) //File was found giving description of options for restore
 			{
-				string strFindFileExt = gbytViewingOption == NonNumericConstants.cnstCodeBackupDB
-					? "Restore Database|*.WELVANIX" : "Restore Photos|*.PTS";
-				strFindFileExt+="|All|*.*";
-				StartRestoreProcess(lblFileNameToRestore4DB, gbytViewingOption, strFindFileExt);
+				RestoreSSDatabase(lblFileNameToRestore4DB);
 			}
 		}
 

@@ -363,6 +363,30 @@ namespace BririMex.Tests
         }
 
         [Fact]
+        public void EmergencyRecoveryRestoresTheExaminedOrFoundBackupOverADatabaseThatNoLongerOpens()
+        {
+            string folder = Dir("em");
+            string zip = BackUp(mDb, folder);
+            File.WriteAllText(mDb, "not a database");
+            string examined = new FormDriver { FileToGive = zip }.Then(f => FormDriver.Click(f, "btnExamineFile"))
+                .Then(f => { FormDriver.Ctl<CheckBox>(f, "chkRestoreThisFile").Checked = true; FormDriver.Click(f, "btnRestoreSelectedFile"); }).Run(mDb, mDocs, 3);
+
+            Assert.Equal("RESTORE DATABASE\t1\tChurch.MDB", examined);
+            Assert.Equal("First Church", Sql(mDb, "SELECT ChurchName FROM ParishInfo"));
+            Assert.Equal("not a database", File.ReadAllText(Path.Combine(mDir, "church", "PriorDatabase.MDB")));
+
+            File.WriteAllText(mDb, "broken again");
+            string found = new FormDriver().Then(f => FormDriver.Ctl<TextBox>(f, "txtEnterURI4BackingUp").Text = Dir(Path.Combine("em", "sub")))
+                .Then(f => FormDriver.Click(f, "chkLookForBackupFiles"))
+                .Then(f => { FormDriver.Ctl<ListBox>(f, "lbxPath").SelectedIndex = 0; FormDriver.Click(f, "lbxPath", "OnDoubleClick"); })
+                .Then(f => { FormDriver.Ctl<ListBox>(f, "lbxBackupFileListing").SelectedItem = Path.GetFileName(zip); FormDriver.Click(f, "lbxBackupFileListing"); FormDriver.Click(f, "btnRestoreSelectedFileFromFoundZipFileInDriveInfoTab"); })
+                .Run(mDb, mDocs, 3);
+
+            Assert.Equal("RESTORE DATABASE\t1\tChurch.MDB", found);
+            Assert.Equal("First Church", Sql(mDb, "SELECT ChurchName FROM ParishInfo"));
+        }
+
+        [Fact]
         public void DatabaseThatDoesNotOpenReports2101()
         {
             var drv = new FormDriver();
