@@ -755,6 +755,7 @@ namespace BririMex
             this.lbxPreviousDBBackups.Name = "lbxPreviousDBBackups";
             this.lbxPreviousDBBackups.Size = new System.Drawing.Size(470, 173);
             this.lbxPreviousDBBackups.TabIndex = 2;
+            this.lbxPreviousDBBackups.Click += new System.EventHandler(this.lbxPreviousBackups_Click);
             // 
             // monthCalendar4DB
             // 
@@ -771,6 +772,7 @@ namespace BririMex
             this.lbxPreviousDBBackupsChosenFromCalendar.Name = "lbxPreviousDBBackupsChosenFromCalendar";
             this.lbxPreviousDBBackupsChosenFromCalendar.Size = new System.Drawing.Size(460, 251);
             this.lbxPreviousDBBackupsChosenFromCalendar.TabIndex = 4;
+            this.lbxPreviousDBBackupsChosenFromCalendar.Click += new System.EventHandler(this.lbxPreviousBackups_Click);
             // 
             // btnRestoreDatabase
             // 
@@ -1197,6 +1199,7 @@ namespace BririMex
             this.lbxPreviousPhotosBackupsChosenFromCalendar.Name = "lbxPreviousPhotosBackupsChosenFromCalendar";
             this.lbxPreviousPhotosBackupsChosenFromCalendar.Size = new System.Drawing.Size(460, 186);
             this.lbxPreviousPhotosBackupsChosenFromCalendar.TabIndex = 7;
+            this.lbxPreviousPhotosBackupsChosenFromCalendar.Click += new System.EventHandler(this.lbxPreviousBackups_Click);
             // 
             // btnRestorePhotos
             // 

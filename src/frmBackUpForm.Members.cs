@@ -365,5 +365,20 @@ namespace BririMex
             if (lbxBackupFileListing.SelectedItem != null)
                 lblFileNameToRestore4FileSelectedFromDriveInfo.Text = lbxBackupFileListing.SelectedItem.ToString();
         }
+
+        /// <summary>
+        /// The backup picked in a restore tab's list is the one its restore button restores; the
+        /// last entry of the previous backups, "Select a file…", leaves the restore to ask for it.
+        /// </summary>
+        private void lbxPreviousBackups_Click(object sender, EventArgs e)
+        {
+            ListBox lbxTemp = (ListBox)sender;
+            if (lbxTemp.SelectedItem == null)
+            {
+                return;
+            }
+            Label lblTemp = lbxTemp == lbxPreviousPhotosBackupsChosenFromCalendar ? lblLastPhotosBackupDestination : lblLastDBBackupDestination;
+            lblTemp.Text = (lbxTemp == lbxPreviousDBBackups && lbxTemp.SelectedIndex == lbxTemp.Items.Count - 1) ? "" : lbxTemp.SelectedItem.ToString();
+        }
     }
 }

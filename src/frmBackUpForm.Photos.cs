@@ -59,7 +59,7 @@ namespace BririMex
                 {
                     while (rdr.Read())
                     {
-                        string strImageName = rdr[0].ToString().Trim();
+                        string strImageName = rdr[0].ToString();
                         lngFileSize = FillDictionaryWithOneImage(lngFileSize, strFullPathToImages, welvanix, strImageName);
                         if (!strNotThreeImagesPerImage.Contains("|" + strTableName + "|"))
                         {

@@ -303,6 +303,27 @@ namespace BririMex.Tests
         }
 
         [Fact]
+        public void TheBackupPickedInTheListIsRestoredAndItsLastEntryAsksForTheFile()
+        {
+            Sql(mDb, "UPDATE ParishInfo SET ChurchName = 'OLDER'");
+            string older = BackUp(mDb, Dir("older"));
+            Sql(mDb, "UPDATE ParishInfo SET ChurchName = 'NEWER'");
+            BackUp(mDb, Dir("newer"));
+            string saved = Path.Combine(mDir, "saved.MDB");
+            File.Copy(mDb, saved);
+            Func<FormDriver, Func<ListBox, object>, string> restore = (drv, item) =>
+            {
+                File.Copy(saved, mDb, true);
+                drv.Then(f => { ListBox l = FormDriver.Ctl<ListBox>(f, "lbxPreviousDBBackups"); l.SelectedItem = item(l); FormDriver.Click(f, "lbxPreviousDBBackups"); })
+                    .Then(f => FormDriver.Click(f, "btnRestoreDatabase")).Run(mDb, mDocs, 1);
+                return Sql(mDb, "SELECT ChurchName FROM ParishInfo");
+            };
+
+            Assert.Equal("OLDER", restore(new FormDriver(), l => older));
+            Assert.Equal("OLDER", restore(new FormDriver { FileToGive = older }, l => l.Items[l.Items.Count - 1]));
+        }
+
+        [Fact]
         public void BackupWhoseHashDoesNotMatchIsRefused()
         {
             string zip = BackUp(mDb, Dir("bad"));

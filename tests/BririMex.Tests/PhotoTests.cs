@@ -203,6 +203,20 @@ namespace BririMex.Tests
         }
 
         [Fact]
+        public void AnImageNameEndingInSpacesIsListedLikeAnyOther()
+        {
+            Sql("UPDATE Person SET PictureFile = PictureFile || '  ' WHERE PersonID = 2");
+            var drv = Drv();
+            string rows = null;
+            drv.Then(f => FormDriver.Ctl<TabControl>(f, "tabControl1").SelectedTab = FormDriver.Ctl<TabPage>(f, "tabForImageWork"))
+                .Then(f => rows = string.Join(",", FormDriver.Ctl<ListView>(f, "lvRecordsInSelectedTable").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + "=" + i.SubItems[3].Text)))
+                .Run(mDb, mDocs, 2);
+
+            Assert.DoesNotContain(drv.Messages, m => m.StartsWith("EXC"));
+            Assert.Equal("1=Yes:Yes,2=Yes:No,3= No:Yes,4= No:No,5= No:No", rows);
+        }
+
+        [Fact]
         public void FileNamesCarryTheTablePrefixTheIdAndTheKey()
         {
             using (var f = new frmBackUpForm("u", "", "", 0, 3))
