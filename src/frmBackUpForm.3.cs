@@ -482,6 +482,12 @@ namespace BririMex
                             strMDBInTheZipFile = "";
                             strBaseTableName = "";
                         }
+                        // Option 3 never opens the database, so the password is made from the
+                        // GUID that the backup's comment carries.
+                        if (gbytViewingOption == 3 && strVersions.Length > (int)ZipFileStructureOffsets.SSGUID)
+                        {
+                            clsEnvironmentVariableValues.SSDataBaseGuidID = strVersions[(int)ZipFileStructureOffsets.SSGUID];
+                        }
 
                         string zipinfo = zip.Info;
                         // DotNetZip's Info text lists "Encrypted?: True/False" for each entry. If

@@ -153,6 +153,15 @@ namespace BririMex.Tests
         private string Dir(string name) { return Directory.CreateDirectory(Path.Combine(mDir, name)).FullName; }
 
         /// <summary>A backup through the save dialog into the folder; returns the backup's path.</summary>
+        /// <summary>A driver that shows the encrypt box by its hidden sequence and ticks it.</summary>
+        private static FormDriver Encrypting()
+        {
+            return new FormDriver().Then(f => FormDriver.Click(f, "lblCurrentDBCaption"))
+                .Then(f => FormDriver.Click(f, "lblSpaceNeededLabel", "OnDoubleClick"))
+                .Then(f => FormDriver.Click(f, "lblDiskSpaceFreeLabel"))
+                .Then(f => { Assert.True(FormDriver.Ctl<CheckBox>(f, "chkEncryptDB").Visible); FormDriver.Click(f, "chkEncryptDB"); });
+        }
+
         private string BackUp(string db, string folder, FormDriver drv = null)
         {
             drv = drv ?? new FormDriver();
@@ -237,11 +246,7 @@ namespace BririMex.Tests
         [Fact]
         public void HiddenSequenceShowsTheEncryptBoxAndTheBackupIsEncryptedAndVerified()
         {
-            var drv = new FormDriver().Then(f => FormDriver.Click(f, "lblCurrentDBCaption"))
-                .Then(f => FormDriver.Click(f, "lblSpaceNeededLabel", "OnDoubleClick"))
-                .Then(f => FormDriver.Click(f, "lblDiskSpaceFreeLabel"))
-                .Then(f => { Assert.True(FormDriver.Ctl<CheckBox>(f, "chkEncryptDB").Visible); FormDriver.Click(f, "chkEncryptDB"); });
-            string zip = BackUp(mDb, Dir("enc"), drv);
+            string zip = BackUp(mDb, Dir("enc"), Encrypting());
 
             using (ZipFile z = ZipFile.Read(zip))
                 Assert.All(z.Entries, e => Assert.True(e.UsesEncryption));
@@ -388,8 +393,9 @@ namespace BririMex.Tests
         {
             string folder = Dir("em");
             string zip = BackUp(mDb, folder);
+            string encrypted = BackUp(mDb, Dir("emx"), Encrypting());
             File.WriteAllText(mDb, "not a database");
-            string examined = new FormDriver { FileToGive = zip }.Then(f => FormDriver.Click(f, "btnExamineFile"))
+            string examined = new FormDriver { FileToGive = encrypted }.Then(f => FormDriver.Click(f, "btnExamineFile"))
                 .Then(f => { FormDriver.Ctl<CheckBox>(f, "chkRestoreThisFile").Checked = true; FormDriver.Click(f, "btnRestoreSelectedFile"); }).Run(mDb, mDocs, 3);
 
             Assert.Equal("RESTORE DATABASE\t1\tChurch.MDB", examined);
