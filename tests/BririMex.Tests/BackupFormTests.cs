@@ -152,7 +152,6 @@ namespace BririMex.Tests
 
         private string Dir(string name) { return Directory.CreateDirectory(Path.Combine(mDir, name)).FullName; }
 
-        /// <summary>A backup through the save dialog into the folder; returns the backup's path.</summary>
         /// <summary>A driver that shows the encrypt box by its hidden sequence and ticks it.</summary>
         private static FormDriver Encrypting()
         {
@@ -162,6 +161,7 @@ namespace BririMex.Tests
                 .Then(f => { Assert.True(FormDriver.Ctl<CheckBox>(f, "chkEncryptDB").Visible); FormDriver.Click(f, "chkEncryptDB"); });
         }
 
+        /// <summary>A backup through the save dialog into the folder; returns the backup's path.</summary>
         private string BackUp(string db, string folder, FormDriver drv = null)
         {
             drv = drv ?? new FormDriver();
