@@ -45,15 +45,13 @@ namespace BririMex
             }
         
             /// <summary>
-            /// Comparing with anything that is not an SS_KeyValuePair throws ArgumentException
-            /// instead of returning false, and so does comparing with null, because the type test
-            /// fails on null first.
+            /// Anything that is not an SS_KeyValuePair, null included, is not equal.
             /// </summary>
             public override bool Equals(object obj)
             {
                 if (!(obj is SS_KeyValuePair))
                 {
-                    throw new ArgumentException("unknown type");
+                    return false;
                 }
                 
                 SS_KeyValuePair kvp = obj as SS_KeyValuePair;

@@ -518,7 +518,8 @@ namespace BririMex
                 {
                     MessageBox.Show(ex.Message.ToString() + "(118)");
                     int intLastPosition = xmlLocation.LastIndexOf(@"\");
-                    xmlLocation = xmlLocation.Substring(0, intLastPosition);
+                    if (intLastPosition > 0) xmlLocation = xmlLocation.Substring(0, intLastPosition);
+                    mstrXMLLocation = xmlLocation;
                 }
             }
             try
@@ -927,6 +928,7 @@ namespace BririMex
             catch (Exception ex)
             {
                 mintStopCode = 103;
+                mcnn.Close();
                 MessageBox.Show(ex.Message.ToString() + " (103)");
             }
         }//public void Main()

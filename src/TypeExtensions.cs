@@ -109,7 +109,7 @@ namespace BririMex
     public static bool IsVowel(this char letter)
     {
       // NOTE: y is special, so it's not included here. 
-      switch (letter)
+      switch (char.ToLowerInvariant(letter))
       {
         case 'a':
         case 'e':

@@ -166,6 +166,11 @@ namespace BririMex
 
 
             }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                // A folder that cannot be listed is reported; the list keeps its way up.
+                SS_UI.DisplayMsg(ex.Message, SS_UI.Msg_Problem);
+            }
             catch (Exception)
             {
             }
@@ -185,6 +190,7 @@ namespace BririMex
             frmGetText fGetText = new frmGetText(strLocationToMakeDirectory, "Create directory entered");
             fGetText.ShowDialog();
             string strDirectoryName = fGetText.str2Return;
+            fGetText.Dispose();
             // An empty result from the dialog, e.g. when it is cancelled, keeps the current
             // location.
             if (strDirectoryName != "")
@@ -833,10 +839,10 @@ namespace BririMex
             {
                 lblPathChosen.Text = strStartingLocation;
 
-                int intDirCount = Directory.GetDirectories(strStartingLocation).Length;
-
                 lbxPath.Items.Add(GO_UP_ONE_DIRECTORY);
                 lbxPath.Items.Add(MAKE_DIRECTORY);
+
+                int intDirCount = Directory.GetDirectories(strStartingLocation).Length;
 
                 foreach (string strDirectoryNames in Directory.GetDirectories(strStartingLocation))
                 {
@@ -944,7 +950,7 @@ namespace BririMex
                     {
                         // Recurses once with the chosen file. Because the count is -1, the choice
                         // survives and the GUID checks run against the new file.
-                        StartRestoreProcess(lblTemp, bytRestoreOption, strFilter, true, null, -1);
+                        StartRestoreProcess(lblTemp, bytRestoreOption, strFilter, bolShowStatusTab, strSingleImageToRestore, -1);
                     }
                 }
             }

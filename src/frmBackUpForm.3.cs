@@ -414,7 +414,8 @@ namespace BririMex
             }
 
 
-            return bolPassFail;
+            // A set abort flag means nothing was extracted, so it is a failure too.
+            return bolPassFail && !bolAbortFlag;
         }
 
         /// <summary>
@@ -572,10 +573,10 @@ namespace BririMex
                         // For photo viewing this path runs even though no database was extracted,
                         // so the flag is forced true before the case runs.
                         bolFlag = true;
-                        if (rdoRestoreAllImagesInZipFileEvenIfNotInDB.Checked)
+                        if (bytCode == OPTION_FOR_PHOTOS && rdoRestoreAllImagesInZipFileEvenIfNotInDB.Checked)
                         {
-                            // "Restore all images in zip" overrides the requested code, so every
-                            // entry is extracted whatever bytCode was passed.
+                            // "Restore all images in zip" overrides a photo restore's code, so every
+                            // entry is extracted; a database or finance restore keeps its own.
                             bytCode = OPTION_FOR_ALL_NON_DB_TABLES_THAT_EITHER_CONTAIN_IMAGE_OR_LINK_TO_IMAGE;
                         }
 
@@ -782,14 +783,17 @@ namespace BririMex
 
                                             if (eEachZippedFile != null) //file found in ZIPFile        
                                             {
+                                                string strPriorImage = kvp.Value.strFileNameAndLocation + ".prior";
                                                 try
                                                 {
-                                                    // The old file is deleted before extraction. If
-                                                    // deletion fails, the name is logged, and extraction
-                                                    // still tries to overwrite it.
+                                                    // The old file is set aside before extraction and
+                                                    // deleted once the extracted one stands in its place;
+                                                    // when extraction leaves nothing there, it is put back.
+                                                    // If setting it aside fails, the name is logged, and
+                                                    // extraction still tries to overwrite it.
                                                     if (File.Exists(kvp.Value.strFileNameAndLocation))
                                                     {
-                                                        File.Delete(kvp.Value.strFileNameAndLocation);
+                                                        File.Move(kvp.Value.strFileNameAndLocation, strPriorImage);
                                                     }
                                                 }
                                                 catch (System.Exception)
@@ -798,6 +802,8 @@ namespace BririMex
                                                 }
 
                                                 bool bolContinueFlag = ExtractSpecifiedEntryInTheZipFileToAppropriateLocation(eEachZippedFile, CombineOrSplitApartPaths(kvp.Value.strFileNameAndLocation, null, 1), false);
+                                                if (File.Exists(strPriorImage) && !File.Exists(kvp.Value.strFileNameAndLocation)) File.Move(strPriorImage, kvp.Value.strFileNameAndLocation);
+                                                else if (File.Exists(strPriorImage)) File.Delete(strPriorImage);
 
                                                 // Space or password problems stop the whole loop.
                                                 // Other extraction failures only mark the result
@@ -814,10 +820,10 @@ namespace BririMex
                                                 }
 
 
-                                                // Success is judged by the file existing afterwards.
-                                                // Its size and hash are refreshed so the dictionary
-                                                // matches the drive.
-                                                if (File.Exists(kvp.Value.strFileNameAndLocation))
+                                                // Success is judged by the extraction and the file
+                                                // existing afterwards. Its size and hash are refreshed
+                                                // so the dictionary matches the drive.
+                                                if (bolContinueFlag && File.Exists(kvp.Value.strFileNameAndLocation))
                                                 {
                                                     ++intCntr;
                                                     kvp.Value.lngFileSize = GetFileSize(kvp.Value.strFileNameAndLocation);

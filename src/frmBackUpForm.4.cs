@@ -722,10 +722,11 @@ namespace BririMex
                 if (prgBarToDisplayAndRun.Value < 76)
                 {
                     // Stepping the value down and back up forces the bar to repaint before it
-                    // increments. The bar stops advancing at 76.
+                    // increments; at the bar's minimum there is no step down. The bar stops
+                    // advancing at 76.
                     int istrSpace = prgBarToDisplayAndRun.Value;
                     istrSpace -= 1;
-                    prgBarToDisplayAndRun.Value = istrSpace;
+                    if (istrSpace >= prgBarToDisplayAndRun.Minimum) prgBarToDisplayAndRun.Value = istrSpace;
                     istrSpace += 1;
                     prgBarToDisplayAndRun.Value = istrSpace;
                     prgBarToDisplayAndRun.Increment(1);
@@ -735,6 +736,7 @@ namespace BririMex
                 {
                     prgBarToDisplayAndRun.Refresh();
                 }
+                lblBackupInfoLabel4Photos.Text = strSpace;
                 lblBackupInfoLabel4Photos.Refresh();
             }
         }

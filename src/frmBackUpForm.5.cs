@@ -75,12 +75,12 @@ namespace BririMex
 
                     foreach (ZipEntry ZipEntryForPhoto in zip)
                     {
+                        // An entry that names no image in dctImageDictionary has nowhere to go.
+                        if (!dctImageDictionary.ContainsKey(ZipEntryForPhoto.FileName.ToString().ToUpper())) continue;
                         // ZipEntryForPhoto.FileName as a key
                         string strExtractDestinationPhotoForThisKey = dctImageDictionary[ZipEntryForPhoto.FileName.ToString().ToUpper()].strFileNameAndLocation;
 
-                        // An image counts as missing when its recorded size is -1. Every archive
-                        // entry must have an upper-cased key in dctImageDictionary, or the indexer
-                        // above throws.
+                        // An image counts as missing when its recorded size is -1.
                         if (rdoRestoreOnlyMissingImages.Checked && dctImageDictionary[ZipEntryForPhoto.FileName.ToString().ToUpper()].lngFileSize == -1)
                         {
 

@@ -186,7 +186,8 @@ namespace BririMex
             int intModValue = dctTempDictionaryToBackup.Count / 25;
             if (intModValue == 0) intModValue = 1;
             int intCntr = 1;
-            
+            // One entry that fails its comparison fails the whole backup, whatever the later ones give.
+            bool bolAnEntryFailed = false;
 
             using (Ionic.Zip.ZipFile ZipUtility = Ionic.Zip.ZipFile.Read(clsEnvironmentVariableValues.DestinationLocation))
             {
@@ -239,11 +240,12 @@ namespace BririMex
                             if (strHashValue == dctTempDictionaryToBackup[ze.FileName.ToUpper()].strHashValue)
                             {
                                 rtxtReadMeInfo.Text += "success in comparing hashvalues " + ze.FileName + "\n";
-                                bolSuccessfulBackUpFlag = BACKUP_SEEMS_SUCCESSFUL;
-                                bolVerifiedFlag = BACKUP_FILE_VERIFIED;
+                                bolSuccessfulBackUpFlag = bolAnEntryFailed ? BACKUP_SEEMS_NOT_SUCCESSFUL : BACKUP_SEEMS_SUCCESSFUL;
+                                bolVerifiedFlag = bolAnEntryFailed ? BACKUP_FILE_NOT_VERIFIED : BACKUP_FILE_VERIFIED;
                             }
                             else
                             {
+                                bolAnEntryFailed = true;
                                 rtxtReadMeInfo.Text += "failed in comparing hash " + ze.FileName + "\n";
                                 bolSuccessfulBackUpFlag = BACKUP_SEEMS_NOT_SUCCESSFUL;
                                 bolVerifiedFlag = BACKUP_FILE_NOT_VERIFIED;
@@ -252,6 +254,7 @@ namespace BririMex
                         }
                         catch (Exception ex)
                         {
+                            bolAnEntryFailed = true;
                             rtxtReadMeInfo.Text += ex.Message + "\n";
                             rtxtReadMeInfo.Text += "\tfailed in comparing hash " + ze.FileName + "\n";
                             bolSuccessfulBackUpFlag = BACKUP_SEEMS_NOT_SUCCESSFUL;
@@ -661,8 +664,13 @@ namespace BririMex
                                     using (MemoryStream msImage = new MemoryStream())
                                     {
                                         ze.Extract(msImage);
-                                        Bitmap bmpImageInReview = new Bitmap(msImage);
-                                        pbxTemp.Image = bmpImageInReview;
+                                        // The bitmap is copied from the decoded image, because an
+                                        // image read from a stream needs that stream while it lives.
+                                        using (Image imgFromBackup = Image.FromStream(msImage))
+                                        {
+                                            Bitmap bmpImageInReview = new Bitmap(imgFromBackup);
+                                            pbxTemp.Image = bmpImageInReview;
+                                        }
                                     }
                                 }
                                 else

@@ -363,7 +363,7 @@ namespace BririMex.Tests
         public void DriveTabListsDrivesWalksFoldersMakesOneAndRestoresAFoundBackup()
         {
             string folder = Dir("drv");
-            string zip = BackUp(mDb, folder);
+            string zip = BackUp(mDb, folder), gone = Dir("gone");
             var drv = new FormDriver { FolderToMake = "made" };
             var seen = new List<string>();
             Action<Form, object> dbl = (f, item) => { ListBox l = FormDriver.Ctl<ListBox>(f, "lbxPath"); l.SelectedItem = item; FormDriver.Click(f, "lbxPath", "OnDoubleClick"); };
@@ -372,6 +372,8 @@ namespace BririMex.Tests
                 .Then(f => { FormDriver.Ctl<TextBox>(f, "txtEnterURI4BackingUp").Text = "/no/such/folder"; FormDriver.Click(f, "txtEnterURI4BackingUp", "OnValidated"); })
                 .Then(f => FormDriver.Ctl<TextBox>(f, "txtEnterURI4BackingUp").Text = mDir)
                 .Then(f => seen.Add(FormDriver.Ctl<Label>(f, "lblPathChosen").Text))
+                .Then(f => { Directory.Delete(gone); dbl(f, gone); })
+                .Then(f => dbl(f, FormDriver.Ctl<ListBox>(f, "lbxPath").Items[0]))
                 .Then(f => dbl(f, folder))
                 .Then(f => dbl(f, FormDriver.Ctl<ListBox>(f, "lbxPath").Items[1]))
                 .Then(f => seen.Add(FormDriver.Ctl<Label>(f, "lblPathChosen").Text))
@@ -384,6 +386,7 @@ namespace BririMex.Tests
             Assert.StartsWith(Path.GetPathRoot(mDir) + "\t", seen[0]);
             Assert.Equal(new[] { mDir, Path.Combine(folder, "made"), Path.GetFileName(zip) }, seen.Skip(1));
             Assert.Contains("/no/such/folder NOT FOUND!", drv.Messages);
+            Assert.Contains(drv.Messages, m => m.Contains(gone));
             Assert.True(Directory.Exists(Path.Combine(folder, "made")));
             Assert.Equal("RESTORE DATABASE\t1\tChurch.MDB", status);
         }
@@ -403,7 +406,8 @@ namespace BririMex.Tests
             Assert.Equal("not a database", File.ReadAllText(Path.Combine(mDir, "church", "PriorDatabase.MDB")));
 
             File.WriteAllText(mDb, "broken again");
-            string found = new FormDriver().Then(f => FormDriver.Ctl<TextBox>(f, "txtEnterURI4BackingUp").Text = Dir(Path.Combine("em", "sub")))
+            string found = new FormDriver().Then(f => FormDriver.Ctl<RadioButton>(f, "rdoRestoreAllImagesInZipFileEvenIfNotInDB").Checked = true)
+                .Then(f => FormDriver.Ctl<TextBox>(f, "txtEnterURI4BackingUp").Text = Dir(Path.Combine("em", "sub")))
                 .Then(f => FormDriver.Click(f, "chkLookForBackupFiles"))
                 .Then(f => { FormDriver.Ctl<ListBox>(f, "lbxPath").SelectedIndex = 0; FormDriver.Click(f, "lbxPath", "OnDoubleClick"); })
                 .Then(f => { FormDriver.Ctl<ListBox>(f, "lbxBackupFileListing").SelectedItem = Path.GetFileName(zip); FormDriver.Click(f, "lbxBackupFileListing"); FormDriver.Click(f, "btnRestoreSelectedFileFromFoundZipFileInDriveInfoTab"); })

@@ -84,6 +84,13 @@ namespace BririMex.Tests
         }
 
         [Fact]
+        public void AnImageChangedSinceItWasHashedLeavesTheBackupUnverified()
+        {
+            Assert.StartsWith("BACKUP PHOTOS\t0\t", BackUp(Drv().Then(f => File.WriteAllText(Img("P", 1, ".png"), "changed"))));
+            Assert.Equal("PHOTOS|0", Sql("SELECT BackupType || '|' || Verified FROM BackupHistory"));
+        }
+
+        [Fact]
         public void NoImagesNamedGives2114AndNoneOnTheDriveGives2113()
         {
             Sql("UPDATE Person SET PictureFile = NULL; UPDATE Household SET PictureFile = NULL; UPDATE SchedulerInventory SET PictureFile = NULL");
@@ -133,6 +140,21 @@ namespace BririMex.Tests
             Assert.Contains("These files did not exist on the drive and also did not exist in the backup:\n\t" + Nm("P", 2, ".png").ToUpper(), log);
             Assert.Contains(Nm("P", 9, ".png") + " not found in SS", File.ReadAllText(Path.Combine(mDir, "church", "SSRestorationHistory.txt")));
             Assert.False(File.Exists(Path.Combine(mDir, "church", "Attachments", "HashValues.HVTXT")));
+        }
+
+        [Fact]
+        public void AnImageThatFailsToExtractLeavesTheOneItWouldReplace()
+        {
+            string zip = BackUp().Split('\t')[2], house = Img("H", 1, ".jpg");
+            byte[] bytes = File.ReadAllBytes(zip);
+            int name = System.Text.Encoding.GetEncoding(28591).GetString(bytes).IndexOf(Nm("H", 1, ".jpg"), StringComparison.Ordinal);
+            for (int i = name + Nm("H", 1, ".jpg").Length + BitConverter.ToUInt16(bytes, name - 2), n = i + 16; i < n; i++) bytes[i] ^= 0x55;
+            File.WriteAllBytes(zip, bytes);
+            File.WriteAllText(house, "changed");
+            Drv().Then(f => { FormDriver.Ctl<RadioButton>(f, "rdoRestoreMissingAndDifferentImages").Checked = true; FormDriver.Click(f, "btnRestorePhotos"); }).Run(mDb, mDocs, 2);
+
+            Assert.Equal("changed", File.ReadAllText(house));
+            Assert.Equal(new[] { house }, Directory.GetFiles(mPhotos, Path.GetFileName(house) + "*"));
         }
 
         [Fact]

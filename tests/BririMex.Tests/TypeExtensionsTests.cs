@@ -29,7 +29,7 @@ namespace BririMex.Tests
         {
             Assert.True('e'.IsVowel());
             Assert.False('y'.IsVowel());
-            Assert.False('E'.IsVowel());
+            Assert.True('E'.IsVowel());
         }
     }
 }
