@@ -166,11 +166,6 @@ namespace BririMex
 
 
             }
-            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
-            {
-                // A folder that cannot be listed is reported; the list keeps its way up.
-                SS_UI.DisplayMsg(ex.Message, SS_UI.Msg_Problem);
-            }
             catch (Exception)
             {
             }
@@ -842,11 +837,19 @@ namespace BririMex
                 lbxPath.Items.Add(GO_UP_ONE_DIRECTORY);
                 lbxPath.Items.Add(MAKE_DIRECTORY);
 
-                int intDirCount = Directory.GetDirectories(strStartingLocation).Length;
-
-                foreach (string strDirectoryNames in Directory.GetDirectories(strStartingLocation))
+                try
                 {
-                    lbxPath.Items.Add(strDirectoryNames);
+                    int intDirCount = Directory.GetDirectories(strStartingLocation).Length;
+
+                    foreach (string strDirectoryNames in Directory.GetDirectories(strStartingLocation))
+                    {
+                        lbxPath.Items.Add(strDirectoryNames);
+                    }
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    // A folder that cannot be listed is reported; the list keeps its way up.
+                    SS_UI.DisplayMsg(ex.Message, SS_UI.Msg_Problem);
                 }
             }
 
