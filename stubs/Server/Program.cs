@@ -1,12 +1,13 @@
 // The stand-ins' program: serves the vendor's web service (WCF) and the plain HTTP services
 // (call lists, Vanco, Unite) on loopback ports given on its command line.
-//   mono StandIn.exe --wcf-port N --http-port M [--batches FILE] [--dump DIR]
+//   mono StandIn.exe --wcf-port N --http-port M [--batches FILE] [--dump DIR (made if missing)]
 //                    [--service-version V] [--product-version V] [--service-pack V]
 //                    [--credits N] [--calllist-accounts UA1,UA2] [--calllist-agent-key KEY]
 //                    [--vanco-user U] [--vanco-password P] [--unite-token T]
 // Prints READY once listening, then runs until its stdin closes or it is killed.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.ServiceModel;
 using System.Threading;
@@ -31,6 +32,8 @@ namespace StandIn
             for (int i = 0; i < args.Length; i++)
                 if (args[i].StartsWith("--"))
                     Options[args[i].Substring(2)] = (i + 1 < args.Length && !args[i + 1].StartsWith("--")) ? args[++i] : "";
+            if (Options.ContainsKey("dump"))
+                Directory.CreateDirectory(Options["dump"]);
 
             ServiceHost host = null;
             if (Options.ContainsKey("wcf-port"))

@@ -37,7 +37,7 @@ namespace BririMex.Tests
 
             mstrWork = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
             DumpDir = Path.Combine(mstrWork, "dump");
-            Directory.CreateDirectory(DumpDir);
+            Directory.CreateDirectory(mstrWork);
             string strBatches = Path.Combine(mstrWork, "batches.xml");
             File.Copy(Path.Combine(strRoot, "example", "batches.xml"), strBatches);
 
