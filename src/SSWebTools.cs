@@ -311,11 +311,11 @@ namespace BririMex
         this.mbUseHTTPS = endpointAddress.Uri.Scheme == Uri.UriSchemeHttps;
         if (this.mbUseHTTPS)
         {
-          int iFileSizeBlocketSize = 250000;
+          int iMaxMessageSize = 250000;
           BasicHttpBinding httpBinding = new BasicHttpBinding(BasicHttpSecurityMode.Transport);
-          httpBinding.MaxReceivedMessageSize = iFileSizeBlocketSize;
-          httpBinding.MaxBufferSize = iFileSizeBlocketSize;
-          httpBinding.MaxBufferPoolSize = iFileSizeBlocketSize;
+          httpBinding.MaxReceivedMessageSize = iMaxMessageSize;
+          httpBinding.MaxBufferSize = iMaxMessageSize;
+          httpBinding.MaxBufferPoolSize = iMaxMessageSize;
 
           return new SSWS.SSWebServiceClient(httpBinding, endpointAddress);
         }

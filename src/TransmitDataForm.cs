@@ -636,11 +636,11 @@ namespace BririMex
                                     sbTemp2.Append(strFieldValue);
                                 else if (strFieldSuffix.StartsWith("(PAR"))                                    
                                 {
-                                    string strTempp = "";
+                                    string strTrailingSpace = "";
                                     if (strFieldSuffix.EndsWith("SP)"))
-                                        strTempp = " ";
+                                        strTrailingSpace = " ";
                                     
-                                    sbTemp2.Append("(" + strFieldValue + ")" + strTempp);
+                                    sbTemp2.Append("(" + strFieldValue + ")" + strTrailingSpace);
                                 }    
                                 else MessageBox.Show("Not set up for defaulting to space!");
                             }//if (strFieldValue.Length > 0)
@@ -935,7 +935,7 @@ namespace BririMex
 
         private string DisplayDebuggingInfo(KeyValuePair<string, clsTable> kvp, string strSQLcommand)
         {
-            string strReminingRecordCnt = "";
+            string strResult = "";
             if (mbytDebuggingFlag != NO_DEBUGGING)
                 EnlargeFormForReadingMessages();
             if (mbytDebuggingFlagStartValue == MESSAGE_BOX_DISPLAYED ||
@@ -948,13 +948,13 @@ namespace BririMex
                 if (mbytDebuggingFlagStartValue == MESSAGE_BOX_DISPLAYED)
                 {
                     MessageBox.Show("Press any key to continue");
-                    return strReminingRecordCnt;
+                    return strResult;
                 }
                 else if (mbytDebuggingFlagStartValue == SLEEP_TIME_USED)
                 {
                     rtxtInfoDisplay.Text += "\tSleeping " + mintWaitTime.ToString() + " Seconds...\n\n";
                     rtxtInfoDisplay.Refresh();
-                    return strReminingRecordCnt;
+                    return strResult;
                 }
             }//if (mbytDebuggingFlagStartValue is a debugging level)
             else if (mbytDebuggingFlag == CHURCH_RECEIVED_ERROR &&
@@ -964,7 +964,7 @@ namespace BririMex
                 rtxtInfoDisplay.Text += "Failed uploading to server...\n";
                 rtxtInfoDisplay.Refresh();
             }
-            return strReminingRecordCnt;
+            return strResult;
         }//private string DisplayDebuggingInfo(...)
 
         private void EnlargeFormForReadingMessages()

@@ -207,8 +207,8 @@ namespace BririMex
                         prgBarToDisplayAndRun.Increment(1);
                         prgBarToDisplayAndRun.Refresh();
                     }
-                    label1.Text = intCntr.ToString();
-                    label1.Refresh();
+                    lblVerifiedEntryCount.Text = intCntr.ToString();
+                    lblVerifiedEntryCount.Refresh();
                     intCntr++;
 
                     if (ze.FileName.ToUpper().EndsWith(".HVTXT") == false)
@@ -551,7 +551,7 @@ namespace BririMex
                 bool bolBackupHistoryFlag = false;
                 if (welvanix.DoesTheTableExist(cnn, BACKUP_TABLE_NAME))
                 {
-                    CreateBackupHistoryTable(strUserID, strSQLForBackupHistory, ref strBackupHistoryInfo, ref bolBackupHistoryFlag);
+                    ReadBackupHistoryTable(strUserID, strSQLForBackupHistory, ref strBackupHistoryInfo, ref bolBackupHistoryFlag);
                 }
                 else if (!RunNonReturnQueryButExecuteOnly(clsEnvironmentVariableValues.SQL_Command4CreatingBackupHistoryTable()))
                 {
@@ -701,16 +701,16 @@ namespace BririMex
                                 string strPrefix7 = ze.FileName.ToString().Substring(0, 7);
                                 if (strAllPrefixes.Contains(strPrefix6) || strAllPrefixes.Contains(strPrefix7))
                                 {
-                                    strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[strImageLocationsWithLeadingCharactersForFilename], 1, false);
+                                    strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[IMAGE_LOCATION_WITH_LEADING_CHARACTERS], 1, false);
                                 }
                                 else
                                 {
-                                    strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[strImageLocationsWithNOLeadingCharactersForFilename], 1, false);
+                                    strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[IMAGE_LOCATION_WITHOUT_LEADING_CHARACTERS], 1, false);
                                 }
                             }
                             else
                             {
-                                strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[strImageLocationsWithNOLeadingCharactersForFilename], 1, false);
+                                strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[IMAGE_LOCATION_WITHOUT_LEADING_CHARACTERS], 1, false);
                             }
 
                             ExtractSpecifiedEntryInTheZipFileToAppropriateLocation(ze, strDestination, true);

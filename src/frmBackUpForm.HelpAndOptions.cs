@@ -120,22 +120,22 @@ namespace BririMex
             {
                 // we need to ignore any upper on lower comparisons here.
 
-                string strKeyTupper = strCheckThisLocationForFreeSpace.Substring(0, 3);
+                string strDriveKey = strCheckThisLocationForFreeSpace.Substring(0, 3);
 
                 // The drive key is tried in both cases because the dictionary may hold either. For
                 // example, "d:\Photos" gives "d:\" first and then "D:\".
-                string strKeyTlower = strKeyTupper == strKeyTupper.ToUpper() ? strKeyTupper.ToLower() : strKeyTupper.ToUpper();
+                string strDriveKeyOtherCase = strDriveKey == strDriveKey.ToUpper() ? strDriveKey.ToLower() : strDriveKey.ToUpper();
 
-                if (dctDriveInfo.ContainsKey(strKeyTupper))
+                if (dctDriveInfo.ContainsKey(strDriveKey))
                 {
 
-                    lngAmountOfFreeSpaceFoundFromWithinDctDrives = dctDriveInfo[strKeyTupper].di.AvailableFreeSpace;
+                    lngAmountOfFreeSpaceFoundFromWithinDctDrives = dctDriveInfo[strDriveKey].di.AvailableFreeSpace;
 
                 }
-                else if (dctDriveInfo.ContainsKey(strKeyTlower))
+                else if (dctDriveInfo.ContainsKey(strDriveKeyOtherCase))
                 {
 
-                    lngAmountOfFreeSpaceFoundFromWithinDctDrives = dctDriveInfo[strKeyTlower].di.AvailableFreeSpace;
+                    lngAmountOfFreeSpaceFoundFromWithinDctDrives = dctDriveInfo[strDriveKeyOtherCase].di.AvailableFreeSpace;
                 }
                 else
                 {

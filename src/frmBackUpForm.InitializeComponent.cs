@@ -151,7 +151,7 @@ namespace BririMex
             this.btnSetDebugging = new System.Windows.Forms.Button();
             this.chkInternal = new System.Windows.Forms.CheckBox();
             this.lblStatus = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblVerifiedEntryCount = new System.Windows.Forms.Label();
             this.rtxtReadMeInfo = new System.Windows.Forms.RichTextBox();
             this.tabControl1.SuspendLayout();
             this.tabForBackingUpDB.SuspendLayout();
@@ -375,7 +375,7 @@ namespace BririMex
             // tabStatus
             // 
             this.tabStatus.Controls.Add(this.lblStatus);
-            this.tabStatus.Controls.Add(this.label1);
+            this.tabStatus.Controls.Add(this.lblVerifiedEntryCount);
             this.tabStatus.Controls.Add(this.rtxtReadMeInfo);
             this.tabStatus.Location = new System.Drawing.Point(4, 22);
             this.tabStatus.Name = "tabStatus";
@@ -717,7 +717,7 @@ namespace BririMex
             this.rdoSelectFileDuringRestoreDB.TabIndex = 6;
             this.rdoSelectFileDuringRestoreDB.Text = "Select the backup file when restoring";
             this.rdoSelectFileDuringRestoreDB.UseVisualStyleBackColor = true;
-            this.rdoSelectFileDuringRestoreDB.Click += new System.EventHandler(this.rdoSelectFileDuringRestoreDB_Click);
+            this.rdoSelectFileDuringRestoreDB.Click += new System.EventHandler(this.rdoSelectFileDuringRestore_Click);
             // 
             // rdoListBoxShownByDateDB
             // 
@@ -762,7 +762,7 @@ namespace BririMex
             this.monthCalendar4DB.Location = new System.Drawing.Point(500, 8);
             this.monthCalendar4DB.Name = "monthCalendar4DB";
             this.monthCalendar4DB.TabIndex = 3;
-            this.monthCalendar4DB.DateSelected += new System.Windows.Forms.DateRangeEventHandler(this.monthCalendar1_DateSelected);
+            this.monthCalendar4DB.DateSelected += new System.Windows.Forms.DateRangeEventHandler(this.monthCalendar_DateSelected);
             // 
             // lbxPreviousDBBackupsChosenFromCalendar
             // 
@@ -1116,7 +1116,7 @@ namespace BririMex
             this.rdoSelectFileDuringRestorePhoto.TabIndex = 6;
             this.rdoSelectFileDuringRestorePhoto.Text = "Select the backup file when restoring";
             this.rdoSelectFileDuringRestorePhoto.UseVisualStyleBackColor = true;
-            this.rdoSelectFileDuringRestorePhoto.Click += new System.EventHandler(this.rdoSelectFileDuringRestoreDB_Click);
+            this.rdoSelectFileDuringRestorePhoto.Click += new System.EventHandler(this.rdoSelectFileDuringRestore_Click);
             // 
             // rdoListBoxShownByDatePhoto
             // 
@@ -1189,7 +1189,7 @@ namespace BririMex
             this.monthCalendar4Photos.Location = new System.Drawing.Point(500, 8);
             this.monthCalendar4Photos.Name = "monthCalendar4Photos";
             this.monthCalendar4Photos.TabIndex = 6;
-            this.monthCalendar4Photos.DateSelected += new System.Windows.Forms.DateRangeEventHandler(this.monthCalendar1_DateSelected);
+            this.monthCalendar4Photos.DateSelected += new System.Windows.Forms.DateRangeEventHandler(this.monthCalendar_DateSelected);
             // 
             // lbxPreviousPhotosBackupsChosenFromCalendar
             // 
@@ -1661,13 +1661,13 @@ namespace BririMex
             this.lblStatus.TabIndex = 0;
             this.lblStatus.Text = "";
             // 
-            // label1
+            // lblVerifiedEntryCount
             // 
-            this.label1.Location = new System.Drawing.Point(322, 12);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(300, 20);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "";
+            this.lblVerifiedEntryCount.Location = new System.Drawing.Point(322, 12);
+            this.lblVerifiedEntryCount.Name = "lblVerifiedEntryCount";
+            this.lblVerifiedEntryCount.Size = new System.Drawing.Size(300, 20);
+            this.lblVerifiedEntryCount.TabIndex = 1;
+            this.lblVerifiedEntryCount.Text = "";
             // 
             // rtxtReadMeInfo
             // 
@@ -1868,7 +1868,7 @@ namespace BririMex
         private System.Windows.Forms.Button btnSetDebugging;
         private System.Windows.Forms.CheckBox chkInternal;
         private System.Windows.Forms.Label lblStatus;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblVerifiedEntryCount;
         private System.Windows.Forms.RichTextBox rtxtReadMeInfo;
     }
 }

@@ -201,8 +201,8 @@ namespace BririMex
 
         #endregion Regular drive listbox processing
 
-        #region monthCalendar1_DateSelected
-        private void monthCalendar1_DateSelected(object sender, DateRangeEventArgs e)
+        #region monthCalendar_DateSelected
+        private void monthCalendar_DateSelected(object sender, DateRangeEventArgs e)
         {
             string strTemp = sender.ToString();
             ListBox lbxTemp;
@@ -344,18 +344,18 @@ namespace BririMex
                     strButtonText = rdoFixBrokenPointers.Text;
                     // The button caption is padded wider than the original text so "Working..."
                     // overwrites the whole label area while the loops run. The caption is restored
-                    // on 516.
+                    // once both passes are done.
                     rdoFixBrokenPointers.Text = "Working...".PadRight(strButtonText.Length + 25);
                     rdoFixBrokenPointers.Refresh();
 
                     rtxtImageZipFileInfo.Text = "";
 
                     int intCountMissingPointers = 0, intCountBrokenPointers = 0;
-                    VelroLor ZCms = new VelroLor();
+                    VelroLor welvanix = new VelroLor();
 
                     // The history file is opened in append mode, so each run adds to the earlier
                     // log. It is closed only at the end of the Yes branch, so an exception before
-                    // 521 leaves it open.
+                    // that Close leaves it open.
                     StreamWriter oSW = new StreamWriter(CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, RESTORATION_HISTORY_FILE, 1), true, Encoding.ASCII);
                     string strOutput = "Find records that do not have pointers to them at " + System.DateTime.Now.ToString();
                     oSW.WriteLine(strOutput);
@@ -386,25 +386,25 @@ namespace BririMex
                                         //Index on the file name
                                         string strTempKeyString = GetKeyFromFileName(intIndx);
 
-                                        long lngTemp;
+                                        long lngRecordID;
                                         // The record ID comes from the file name. If it does not
                                         // parse as a long, the file is skipped, so no UPDATE is
                                         // ever built from a non-numeric ID.
                                         if ((kvpDictionaryOfImages.Key.ToUpper().Contains(strTempKeyString)) &&
-                                            (long.TryParse(FileNamePointerResourceForImagesAndAttachments(parseIndicator: CommonData.ParseIndicator.ParseImageNameFromFile, strFileName: kvpDictionaryOfImages.Key), out lngTemp)))
+                                            (long.TryParse(FileNamePointerResourceForImagesAndAttachments(parseIndicator: CommonData.ParseIndicator.ParseImageNameFromFile, strFileName: kvpDictionaryOfImages.Key), out lngRecordID)))
                                         {
                                             bool bolRecordOpenedCorrectly;
 
-                                            string strTempEndOfQuery = " WHERE " + strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eIDFieldNameForIMage] + "=" + lngTemp.ToString();
+                                            string strTempEndOfQuery = " WHERE " + strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eIDFieldNameForIMage] + "=" + lngRecordID.ToString();
 
                                             string strGetData = strTempBasicQuery + strTempEndOfQuery;
 
                                             bolRecordOpenedCorrectly = false;
 
                                             // The connection is opened and closed once for each
-                                            // candidate file. The Close on 423 runs after the
+                                            // candidate file. The Close below runs after the
                                             // using block has disposed the reader, and the UPDATE
-                                            // on 404 runs while this connection is still open.
+                                            // inside it runs while this connection is still open.
                                             cnn.Open();
                                             using (OleDbDataReader DataReaderCheckingForMissingPointers = GetData(strGetData, cnn, ref bolRecordOpenedCorrectly))
                                             {
@@ -449,18 +449,18 @@ namespace BririMex
                                                 // Single quotes in the path are doubled so the path
                                                 // stays inside the SQL string literal, e.g. O'Neil
                                                 // becomes O''Neil.
-                                                string strTemp23 = @"UPDATE " + strTempTableName + " SET " + strTempFieldName + @"='" + strTempActualFullPath.Replace("'", "''") + @"' " + strTempEndOfQuery;
+                                                string strUpdatePointerSQL = @"UPDATE " + strTempTableName + " SET " + strTempFieldName + @"='" + strTempActualFullPath.Replace("'", "''") + @"' " + strTempEndOfQuery;
 
-                                                bool bolSuccessPointerUpdate = RunNonReturnQueryButExecuteOnly(strTemp23 );
+                                                bool bolSuccessPointerUpdate = RunNonReturnQueryButExecuteOnly(strUpdatePointerSQL );
                                                 if (bolSuccessPointerUpdate)
                                                 {
-                                                    long lngTempID = 0;
-                                                    lngTempID = FillDictionaryWithOneImage(lngTempID, CombineOrSplitApartPaths(kvpDictionaryOfImages.Value.SFullPathToImage),
-                                                        ZCms, strTempActualFullPath);
+                                                    long lngImageFileSize = 0;
+                                                    lngImageFileSize = FillDictionaryWithOneImage(lngImageFileSize, CombineOrSplitApartPaths(kvpDictionaryOfImages.Value.SFullPathToImage),
+                                                        welvanix, strTempActualFullPath);
                                                     // Marking the entry as linked stops a later table in
                                                     // this same loop from claiming the file again.
                                                     dctImagesOnDrive[kvpDictionaryOfImages.Key].BImageInDatabase = true;
-                                                    UpdateListViewWithCorrectedImage(lngTemp, strTempActualFullPath, 1, intIndx);
+                                                    UpdateListViewWithCorrectedImage(lngRecordID, strTempActualFullPath, 1, intIndx);
                                                     strTemp1 = "\tCreated pointer for " + strTempActualFullPath;
                                                     oSW.WriteLine(strTemp1);
                                                     intCountMissingPointers++;
@@ -528,9 +528,9 @@ namespace BririMex
                                                 {
                                                     string strTempNewImagePtr = CombineOrSplitApartPaths(dctImagesOnDrive[strTempTotalFilenameToMatch.ToUpper()].SFullPathToImage, null, 2);
                                                     string strTempEndOfQuery = " WHERE " + strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eIDFieldNameForIMage] + "=" + lngBrknDBID.ToString();
-                                                    string strTemp23 = @"UPDATE " + strTempTableName + " SET " + strTempFieldName + @"='" + strTempNewImagePtr.Replace("'", "''") + @"' " + strTempEndOfQuery;
+                                                    string strUpdatePointerSQL = @"UPDATE " + strTempTableName + " SET " + strTempFieldName + @"='" + strTempNewImagePtr.Replace("'", "''") + @"' " + strTempEndOfQuery;
 
-                                                    bool bolSuccessPointerUpdate = RunNonReturnQueryButExecuteOnly(strTemp23 );
+                                                    bool bolSuccessPointerUpdate = RunNonReturnQueryButExecuteOnly(strUpdatePointerSQL );
                                                     if (bolSuccessPointerUpdate)
                                                     {
                                                         UpdateListViewWithCorrectedImage(lngBrknDBID, strTempNewImagePtr, 1, intIndx);
@@ -545,7 +545,7 @@ namespace BririMex
                                                     // Only the first two missing files produce a log
                                                     // line and a message box, so a table with many
                                                     // missing files does not flood the user. The total
-                                                    // count is reported once on 501.
+                                                    // count is reported once after the loop.
                                                     if (intCountTooManyFilesNotFound < 3)
                                                     {
                                                         strTemp1 = "***No image for " + strTempTotalFilenameToMatch;
@@ -685,16 +685,16 @@ namespace BririMex
         {
             for (int intIndx = 0; intIndx < strTablesWithImagesToZipUp.GetLength(0); intIndx++)
             {
-                string strTempToBeUpdated = strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eQualifiedTableName];
+                string strTempTableName = strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eQualifiedTableName];
                 string strTempFieldName = strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eFieldNameForImagePath];
                 string strTempFullPathToImages = "";
 
                 strTempFullPathToImages = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath,
                         strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eTableName] + @"\");
-                string strSQLToGetImageNamesFromDBTable = "SELECT DISTINCT " + strTempFieldName + " FROM " + strTempToBeUpdated +
+                string strSQLToGetImageNamesFromDBTable = "SELECT DISTINCT " + strTempFieldName + " FROM " + strTempTableName +
                     " WHERE LEN(TRIM(" + strTempFieldName + ")) > 0;";
 
-                lngFileSize = FillDictionaryWithListingOfImages(lngFileSize, strSQLToGetImageNamesFromDBTable, strTempFullPathToImages, strTempToBeUpdated, lngFileCount);
+                lngFileSize = FillDictionaryWithListingOfImages(lngFileSize, strSQLToGetImageNamesFromDBTable, strTempFullPathToImages, strTempTableName, lngFileCount);
             }
 
             return lngFileSize;

@@ -59,10 +59,10 @@ namespace BririMex
                 lvRecordsInSelectedTable.Columns.Add(t2dCls.sColumnNamesForListView[i - 1], intTempColumnWidth, HorizontalAlignment.Left);
                 lvRecordsInSelectedTable.Columns[i].Name = t2dCls.sColumnNamesForListView[i - 1];
             }
-            bool bTemopPassVar = false;
-            using (OleDbDataReader dr = GetData(SQLcommand, cnn, ref bTemopPassVar))
+            bool bolRecordsPresent = false;
+            using (OleDbDataReader dr = GetData(SQLcommand, cnn, ref bolRecordsPresent))
             {
-                if (bTemopPassVar)
+                if (bolRecordsPresent)
                 {
                     while (dr.Read())
                     {
@@ -493,17 +493,17 @@ namespace BririMex
                 {
                     if (strArraySplitContents[i].ToString().ToUpper().StartsWith(strFileLookingFor.ToUpper().Trim()))
                     {
-                        string[] strArray2SplitContentsEqual = strArraySplitContents[i].Split('\t');
-                        if (strArray2SplitContentsEqual.Count() >= 2)
+                        string[] strArrayNameAndHash = strArraySplitContents[i].Split('\t');
+                        if (strArrayNameAndHash.Count() >= 2)
                         {
-                            if (strArray2SplitContentsEqual[1].EndsWith('\r'.ToString()))
+                            if (strArrayNameAndHash[1].EndsWith('\r'.ToString()))
                             {
-                                strToReturn = strArray2SplitContentsEqual[1].Substring(
-                                    0, strArray2SplitContentsEqual[1].Length - 1);
+                                strToReturn = strArrayNameAndHash[1].Substring(
+                                    0, strArrayNameAndHash[1].Length - 1);
                             }
                             else
                             {
-                                strToReturn = strArray2SplitContentsEqual[1];
+                                strToReturn = strArrayNameAndHash[1];
                             }
                             break;
                         }
@@ -512,7 +512,7 @@ namespace BririMex
             }
             return strToReturn;
         }
-        private void rdoSelectFileDuringRestoreDB_Click(object sender, EventArgs e)
+        private void rdoSelectFileDuringRestore_Click(object sender, EventArgs e)
         {
             if (gbytViewingOption == VIEW_PHOTO_TAB_BYTE_INDICATOR)
             {
@@ -626,33 +626,31 @@ namespace BririMex
             // Inserts "ENC" before the last extension, so "data.mdb" becomes "dataENC.mdb" next to
             // the original file.
             int intPeriodLocation = strFileToEncrypt.LastIndexOf('.');
-            string strExtension = strFileToEncrypt.Substring(0, intPeriodLocation) +
+            string strEncryptedFileName = strFileToEncrypt.Substring(0, intPeriodLocation) +
                  "ENC" + strFileToEncrypt.Substring(intPeriodLocation);
 
             string phrase = EnvironmentSetupForInitialization();
             // The phrase length sets both the key size (length * 8 bits) and the number of
             // initialisation-vector characters. The key bytes come from UTF-16, two bytes per
             // character.
-            int paddingsize = phrase.Length; ;
+            int intPhraseLength = phrase.Length;
             UnicodeEncoding UE = new UnicodeEncoding();
             byte[] key = UE.GetBytes(phrase);
 
-            string EncryptionKeyFileName = strExtension;
-
             try
             {
-                using (FileStream fsOutputFile = new FileStream(EncryptionKeyFileName, FileMode.Create))
+                using (FileStream fsOutputFile = new FileStream(strEncryptedFileName, FileMode.Create))
                 {
                     using (RijndaelManaged KeyCodeProvider = new RijndaelManaged())
                     {
-                        KeyCodeProvider.KeySize = paddingsize * 8;
+                        KeyCodeProvider.KeySize = intPhraseLength * 8;
                         // Do not change this string: the initialisation vector is its first
-                        // paddingsize characters, so files encrypted earlier can only be read with
+                        // intPhraseLength characters, so files encrypted earlier can only be read with
                         // the same text. A phrase longer than the string makes Substring throw;
                         // the catch below reports that and returns "".
                         const string initVectorAsReadFromAfileThatLooksLikeCorrupted = "zywxvutsrqponmlkjihgfedcba9876543210";
                         string sInitVector = initVectorAsReadFromAfileThatLooksLikeCorrupted.Substring(
-                            0, paddingsize);
+                            0, intPhraseLength);
 
                         byte[] initVectorBytes = Encoding.ASCII.GetBytes(sInitVector);
 
@@ -683,9 +681,9 @@ namespace BririMex
             {
                 MessageBox.Show(ex.Message.ToString());
                 // An empty return value is how callers learn that encryption failed.
-                EncryptionKeyFileName = "";
+                strEncryptedFileName = "";
             }
-            return EncryptionKeyFileName;
+            return strEncryptedFileName;
         }
         private void SaveProgress(object sender, SaveProgressEventArgs e)
         {
@@ -724,11 +722,11 @@ namespace BririMex
                     // Stepping the value down and back up forces the bar to repaint before it
                     // increments; at the bar's minimum there is no step down. The bar stops
                     // advancing at 76.
-                    int istrSpace = prgBarToDisplayAndRun.Value;
-                    istrSpace -= 1;
-                    if (istrSpace >= prgBarToDisplayAndRun.Minimum) prgBarToDisplayAndRun.Value = istrSpace;
-                    istrSpace += 1;
-                    prgBarToDisplayAndRun.Value = istrSpace;
+                    int intProgressValue = prgBarToDisplayAndRun.Value;
+                    intProgressValue -= 1;
+                    if (intProgressValue >= prgBarToDisplayAndRun.Minimum) prgBarToDisplayAndRun.Value = intProgressValue;
+                    intProgressValue += 1;
+                    prgBarToDisplayAndRun.Value = intProgressValue;
                     prgBarToDisplayAndRun.Increment(1);
                     prgBarToDisplayAndRun.Refresh();
                 }
@@ -796,8 +794,8 @@ namespace BririMex
             }
         }
         private void PerformQuickBackUpCalledFromQuickButton(
-            Label lblTempLastBackupFileFound, Label lblTempLastBackupDestination, Label lblTemplblSpaceRequired,
-            Label lblTemplblZipFileName)
+            Label lblTempLastBackupFileFound, Label lblTempLastBackupDestination, Label lblTempSpaceRequired,
+            Label lblTempZipFileName)
         {
             // "N/A" means no earlier backup was recorded, so the quick button falls back to the
             // normal backup procedure.
@@ -807,30 +805,30 @@ namespace BririMex
             }
             else if (lblTempLastBackupFileFound.Text == PREVIOUS_BACKUP_FOUND)
             {
-                string strNameOfDrive = CombineOrSplitApartPaths(lblTempLastBackupDestination.Text, null, 1);
-                if (Directory.Exists(strNameOfDrive))
+                string strFolderOfLastBackup = CombineOrSplitApartPaths(lblTempLastBackupDestination.Text, null, 1);
+                if (Directory.Exists(strFolderOfLastBackup))
                 {
                     // The new archive goes into the same folder as the last backup, under a
                     // date-based name.
-                    lblTemplblZipFileName.Text = CombineOrSplitApartPaths(strNameOfDrive, CreateNameFromDate(
+                    lblTempZipFileName.Text = CombineOrSplitApartPaths(strFolderOfLastBackup, CreateNameFromDate(
                             strBackUpExtension, true, false), 1);
-                    bool boolReturnResult = DetermineLocationsForBackUpOperation(0, 0, lblTemplblSpaceRequired.Text);
+                    bool boolReturnResult = DetermineLocationsForBackUpOperation(0, 0, lblTempSpaceRequired.Text);
                     BackupDataProcedure(boolReturnResult, false);
                 }
                 else
                 {
-                    SS_UI.DisplayMsg(strNameOfDrive + " does not exist(2141)!", SS_UI.Msg_Problem);
+                    SS_UI.DisplayMsg(strFolderOfLastBackup + " does not exist(2141)!", SS_UI.Msg_Problem);
                 }
             }
             else if (lblTempLastBackupFileFound.Text == PREVIOUS_BACKUP_NOT_FOUND)
             {
                 // Unlike the branch above, a missing folder here is ignored without a message.
-                string strNameOfDrive = CombineOrSplitApartPaths(lblTempLastBackupDestination.Text, null, 1);
-                if (Directory.Exists(strNameOfDrive))
+                string strFolderOfLastBackup = CombineOrSplitApartPaths(lblTempLastBackupDestination.Text, null, 1);
+                if (Directory.Exists(strFolderOfLastBackup))
                 {
-                    lblTemplblZipFileName.Text = CombineOrSplitApartPaths(strNameOfDrive, CreateNameFromDate(
+                    lblTempZipFileName.Text = CombineOrSplitApartPaths(strFolderOfLastBackup, CreateNameFromDate(
                             strBackUpExtension, true, false), 1);
-                    bool boolReturnResult = DetermineLocationsForBackUpOperation(0, 0, lblTemplblSpaceRequired.Text);
+                    bool boolReturnResult = DetermineLocationsForBackUpOperation(0, 0, lblTempSpaceRequired.Text);
                     BackupDataProcedure(boolReturnResult, false);
                 }
             }
@@ -849,20 +847,20 @@ namespace BririMex
         }
         private void btnRestorePhotosAndAttachments_Click(object sender, EventArgs e)
         {
-            long lngUpdatedSpaceNeeded = 0;
-            bool bProceedAsDBSelected = true;
-            byte bytHowToUpdateDCT = 2;
-            // Marks for restore only the entries whose size is -1. lngUpdatedSpaceNeeded counts
-            // files here, not bytes.
+            long lngFilesMarkedForRestore = 0;
+            bool bolProceedWithRestore = true;
+            byte bytRestoreOption = 2;
+            // Marks for restore only the entries whose size is -1. lngFilesMarkedForRestore counts
+            // the files marked.
             if (rdoRestoreOnlyMissingImages.Checked) // same name but different last write
             {
-                bytHowToUpdateDCT = 2;
+                bytRestoreOption = 2;
                 foreach (KeyValuePair<string, FileAttributesForFilesToBackUpClass> item in dctImageDictionary)
                 {
                     if (item.Value.lngFileSize == -1)
                     { // Does not exist, or same name, but dates were different.
                         item.Value.bolRestoreThisFile = true;
-                        lngUpdatedSpaceNeeded += 1;
+                        lngFilesMarkedForRestore += 1;
                     }
                     else
                     { // Exists
@@ -872,25 +870,25 @@ namespace BririMex
             }
             else if (rdoRestoreMissingAndDifferentImages.Checked)
             {
-                bytHowToUpdateDCT = 2;
+                bytRestoreOption = 2;
                 GetListingOfHashesOfFilesInBackup();
             }
             else if (rdoRestoreAllImages.Checked)
             {
-                bytHowToUpdateDCT = 2;
-                lngUpdatedSpaceNeeded = FlipFlagInAllDctImageDictionary(true, 0);
+                bytRestoreOption = 2;
+                lngFilesMarkedForRestore = FlipFlagInAllDctImageDictionary(true, 0);
             }
             else if (rdoRestoreSelectedFiles.Checked)
             {
-                bProceedAsDBSelected = false;
+                bolProceedWithRestore = false;
             }
             else if (rdoFixBrokenPointers.Checked)
             {
-                bProceedAsDBSelected = false;
+                bolProceedWithRestore = false;
             }
             else if (rdoRestoreAllImagesInZipFileEvenIfNotInDB.Checked)
             {
-                bytHowToUpdateDCT = 8;
+                bytRestoreOption = 8;
             }
             // Asks only when an archive is already chosen and the "restore this file" box is
             // unchecked. No clears the name so that the open dialog appears.
@@ -901,17 +899,17 @@ namespace BririMex
                     MessageBoxIcon.Question);
                 if (drQ == DialogResult.Cancel)
                 {
-                    bProceedAsDBSelected = false;
+                    bolProceedWithRestore = false;
                 }
                 else if (drQ == DialogResult.No)
                 {
                     lblFileNameToExamineAndOrRestore.Text = ""; // Force the open dialog
                 }
             }
-            if (bProceedAsDBSelected)
+            if (bolProceedWithRestore)
             {
                 string strFileType = "Restore Photos|*.PTS|All|*.*";
-                StartRestoreProcess(lblFileNameToExamineAndOrRestore, bytHowToUpdateDCT, strFileType, true);
+                StartRestoreProcess(lblFileNameToExamineAndOrRestore, bytRestoreOption, strFileType, true);
                 if (rdoRestoreAllImagesInZipFileEvenIfNotInDB.Checked ||
                     rdoRestoreAllImages.Checked)
                 {

@@ -37,8 +37,8 @@ namespace BririMex
             "" };
 
         // The folders under the database path: images named with a table prefix, and the rest.
-        private const int strImageLocationsWithLeadingCharactersForFilename = 0;
-        private const int strImageLocationsWithNOLeadingCharactersForFilename = 1;
+        private const int IMAGE_LOCATION_WITH_LEADING_CHARACTERS = 0;
+        private const int IMAGE_LOCATION_WITHOUT_LEADING_CHARACTERS = 1;
         private string[] strImagesLocations = new string[] { "Photos", "Attachments" };
         #endregion Image tables
 

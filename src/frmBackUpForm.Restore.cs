@@ -25,14 +25,14 @@ namespace BririMex
         /// shows its name. With a new name, it writes the name into that row's file-name column.
         /// Only checked rows are searched, and only the first match is used.
         /// </summary>
-        private void UpdateListViewWithCorrectedImage(long intID, string strNewFileName = "", byte bytOperation = 0, int intPointerToTable = 0)
+        private void UpdateListViewWithCorrectedImage(long lngID, string strNewFileName = "", byte bytOperation = 0, int intPointerToTable = 0)
         {
             for (int itm = 0; itm <= lvRecordsInSelectedTable.CheckedIndices.Count - 1; itm++)
             {
                 System.Int32 intIndex = lvRecordsInSelectedTable.CheckedIndices[itm];
                 if (strNewFileName == "")
                 {
-                    if (lvRecordsInSelectedTable.Items[intIndex].SubItems[1].Text == intID.ToString())
+                    if (lvRecordsInSelectedTable.Items[intIndex].SubItems[1].Text == lngID.ToString())
                     {
                         lvRecordsInSelectedTable.Items[intIndex].Selected = true;
                         lvRecordsInSelectedTable.Items[intIndex].Focused = true;
@@ -60,7 +60,7 @@ namespace BririMex
                 }
                 else
                 {
-                    if (lvRecordsInSelectedTable.Items[intIndex].SubItems[1].Text == intID.ToString())
+                    if (lvRecordsInSelectedTable.Items[intIndex].SubItems[1].Text == lngID.ToString())
                     {
                         new TableToDisplayInListViewOfItsImagesClass(intPointerToTable);
                         // The list view's first column is offset by one from the table's field
@@ -137,7 +137,7 @@ namespace BririMex
                     new OleDbParameter("@pDTGBackUpMade", dtgNow.ToString()), 
                     new OleDbParameter("@pUploadedToWELVANIX", IsUploadedToWELVANIX), 
                     new OleDbParameter("@pComputerName", clsEnvironmentVariableValues.MachineName),
-                    new OleDbParameter("@pComputerName", clsEnvironmentVariableValues.HashValueOfFinalDestinationFile) }); 
+                    new OleDbParameter("@pBackupFileHash", clsEnvironmentVariableValues.HashValueOfFinalDestinationFile) }); 
 
                 try
                 {
@@ -158,7 +158,7 @@ namespace BririMex
         /// Shows the last backup's details for the current view. The group turns red and shows "NOT
         /// FOUND!!!" when the file is missing. The matching radio button is checked.
         /// </summary>
-        private void UpdateLabelsForBackupFileInfo(string strUserID, DateTime dtgTemp4BU, string strFullFileName, string strLastBackedUpLocation, int intPointer = 0)
+        private void UpdateLabelsForBackupFileInfo(string strUserID, DateTime dtgBackupDate, string strFullFileName, string strLastBackedUpLocation, int intPointer = 0)
         {
             Label lblTemp = null;
             RadioButton rdoTemp = null; //most recent
@@ -188,7 +188,7 @@ namespace BririMex
                 {
                     txtLastDBBackedUpLocation.Text = strLastBackedUpLocation;
                 }
-                lblLastDBBackupDate.Text = dtgTemp4BU.ToString().Trim();
+                lblLastDBBackupDate.Text = dtgBackupDate.ToString().Trim();
                 lblLastDBBackupUserID.Text = strUserID;
                 lblLastDBBackupDestination.Text = strFullFileName;
                 rdoTemp = rdoRestoreMostRecentDBBackup;
@@ -201,7 +201,7 @@ namespace BririMex
                 {
                     txtLastPhotosBackedUpLocation.Text = strLastBackedUpLocation;
                 }
-                lblLastPhotosBackupDate.Text = dtgTemp4BU.ToString().Trim();
+                lblLastPhotosBackupDate.Text = dtgBackupDate.ToString().Trim();
                 lblLastPhotosBackupDestination.Text = strFullFileName;
                 lblLastPhotosBackupUserID.Text = strUserID;
                 rdoTemp = rdoRestoreMostRecentPhotoBackup;
@@ -213,10 +213,10 @@ namespace BririMex
             {
                 string strDB = "Last Database Backup";
                 string strPhotos = "Last Photos Backup";
-                string strDBError = "NOT The Last Database Backup";
-                string strPhotoError = "NOT The Last Photos Backup";
-                string strAttempted = (gbytViewingOption == OPTION_FOR_DB) ? strDB : strPhotos;
-                string strNotAttempted = (gbytViewingOption == OPTION_FOR_DB) ? strDBError : strPhotoError;
+                string strNotLastDBBackupCaption = "NOT The Last Database Backup";
+                string strNotLastPhotosBackupCaption = "NOT The Last Photos Backup";
+                string strLastBackupCaption = (gbytViewingOption == OPTION_FOR_DB) ? strDB : strPhotos;
+                string strNotLastBackupCaption = (gbytViewingOption == OPTION_FOR_DB) ? strNotLastDBBackupCaption : strNotLastPhotosBackupCaption;
 
                 switch (intPointer)
                 {
@@ -225,14 +225,14 @@ namespace BririMex
                     // instead.
                     case 0:
                     case 10000:
-                        lblTemp.Text = strAttempted;
+                        lblTemp.Text = strLastBackupCaption;
                         break;
                     default:
-                        lblTemp.Text = strNotAttempted;
+                        lblTemp.Text = strNotLastBackupCaption;
                         break;
                 }
 
-                if (lblTemp.Text == strAttempted)
+                if (lblTemp.Text == strLastBackupCaption)
                 {
                     rdoTemp.Checked = true;
                 }
@@ -283,7 +283,7 @@ namespace BririMex
         /// </summary>
         private string RetrieveCommentsFromZipFile(RichTextBox rtxtTemp, string strFileNameToGetCommentsFrom)
         {
-            string strVersion = "";
+            string strComment = "";
             if (!File.Exists(strFileNameToGetCommentsFrom))
             {
                 rtxtTemp.Text = rtxtTemp.Text + "\n\nUNABLE TO FIND FILE " + strFileNameToGetCommentsFrom + "\n";
@@ -307,11 +307,11 @@ namespace BririMex
                     rtxtTemp.Text += "\n\nInfo\n";
                     rtxtTemp.Text += zip.Info;
                     rtxtTemp.Text += "\n\nInfo by item:\n\t";
-                    strVersion = zip.Comment;
+                    strComment = zip.Comment;
                 }
             }
 
-            return strVersion;
+            return strComment;
         }
 
    
@@ -454,9 +454,9 @@ namespace BririMex
             //strBsaeDir is an optional base directory that can be passed in
             //in addition, the strPotentialSingleFile was a way to generalize an approach where a single file 
             //can be restored from within a ZIP file; but, this has not been implmeneted
-            int intVerCtr = 0;
+            int intImagesToRestore = 0;
             int intCntr = 0;
-            VelroLor welvanixExtents = new VelroLor();
+            VelroLor welvanix = new VelroLor();
             bool bolFlag = false;
 
             ProgressBar pgbTemp = (gbytViewingOption == OPTION_FOR_DB || gbytViewingOption == OPTION_FOR_FINANCE) ? prgRestoreDatabase : prgRestorePhotos;
@@ -466,28 +466,28 @@ namespace BririMex
 
                 using (ZipFile zip = ZipFile.Read(strFileToRestore))
                 {
-                    string strBaseTableName = "";
+                    string strDatabaseNameInBackup = "";
                     string strMDBInTheZipFile = "";
                     if (bytCode == OPTION_FOR_DB || bytCode == OPTION_FOR_FINANCE)
                     {
                         // Restore reads the comment written by CreateCommentForZipFile. With fewer
                         // than three fields, both names stay empty.
-                        string[] strVersions = zip.Comment.Split('\t');
-                        if (Enumerable.Count(strVersions) > 2)
+                        string[] strCommentFields = zip.Comment.Split('\t');
+                        if (Enumerable.Count(strCommentFields) > 2)
                         {
-                            strMDBInTheZipFile = strVersions[1] as string;
-                            strBaseTableName = strVersions[2] as string;
+                            strMDBInTheZipFile = strCommentFields[1] as string;
+                            strDatabaseNameInBackup = strCommentFields[2] as string;
                         }
                         else
                         {
                             strMDBInTheZipFile = "";
-                            strBaseTableName = "";
+                            strDatabaseNameInBackup = "";
                         }
                         // Option 3 never opens the database, so the password is made from the
                         // GUID that the backup's comment carries.
-                        if (gbytViewingOption == 3 && strVersions.Length > (int)ZipFileStructureOffsets.SSGUID)
+                        if (gbytViewingOption == 3 && strCommentFields.Length > (int)ZipFileStructureOffsets.SSGUID)
                         {
-                            clsEnvironmentVariableValues.SSDataBaseGuidID = strVersions[(int)ZipFileStructureOffsets.SSGUID];
+                            clsEnvironmentVariableValues.SSDataBaseGuidID = strCommentFields[(int)ZipFileStructureOffsets.SSGUID];
                         }
 
                         string zipinfo = zip.Info;
@@ -506,10 +506,10 @@ namespace BririMex
                             int intEncPos = zipinfo.ToUpper().LastIndexOf("ENCRYPTED?:");
                             // The length runs up to the next newline and is capped at 24
                             // characters, so the search never reaches into the following lines.
-                            int len2encode = zipinfo.IndexOf('\n', intEncPos) - intEncPos;
-                            if (len2encode > 24) { len2encode = 24;}
+                            int intEncryptedFieldLength = zipinfo.IndexOf('\n', intEncPos) - intEncPos;
+                            if (intEncryptedFieldLength > 24) { intEncryptedFieldLength = 24;}
 
-                            if (zipinfo.Substring(intEncPos, len2encode).ToUpper().IndexOf("TRUE") > -1)
+                            if (zipinfo.Substring(intEncPos, intEncryptedFieldLength).ToUpper().IndexOf("TRUE") > -1)
                             {
                                 string strPSWD = NewTest01();
                                 zip.Password = strPSWD;
@@ -532,7 +532,7 @@ namespace BririMex
                         // 2 - same name, same GUID - only write over current database
                         // 3 - same GUID, different name, therefore change over renaming old DB
                         // 4 - same name, different GUID
-                        bytComparisonBetweenBackupAndCurrentDatabase += System.Convert.ToByte((strBaseTableName.ToUpper() == clsEnvironmentVariableValues.SSDatabaseName.ToUpper()) ? 0 : 1);
+                        bytComparisonBetweenBackupAndCurrentDatabase += System.Convert.ToByte((strDatabaseNameInBackup.ToUpper() == clsEnvironmentVariableValues.SSDatabaseName.ToUpper()) ? 0 : 1);
 
                         // The single & evaluates both operands. Restoring continues only if the
                         // extracted file exists and extraction reported success.
@@ -545,7 +545,7 @@ namespace BririMex
                             {
                                 // The hash is taken from the extracted copy, before any renaming
                                 // moves it into place.
-                                string strPostCopyHashValue = welvanixExtents.GetHashValueForFile(strTempDBName, true); //check the MDB file   
+                                string strPostCopyHashValue = welvanix.GetHashValueForFile(strTempDBName, true); //check the MDB file   
                                 string strOriginalCopyHashValue = GetHashValueFromBackup(z, strMDBInTheZipFile);
                                 // An empty stored hash skips the check. Only a stored hash that
                                 // differs from the extracted file's hash fails the restore.
@@ -584,13 +584,13 @@ namespace BririMex
                         {
 
                             case OPTION_FOR_DB:
-                                string strTemp3;
+                                string strRenamedExistingDatabase;
 
                                 string strFilenameToSaveOldDatabaseAs = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, MDB_PRIORDB_GENERIC_NAME);
 
                                 //State Data Record 
                                 //DATABASE	   0	   Success=1 Failure=0	  Filename if Success
-                                strBackupStatus = "RESTORE DATABASE\t0\t" + strBaseTableName;
+                                strBackupStatus = "RESTORE DATABASE\t0\t" + strDatabaseNameInBackup;
 
                                 if (File.Exists(strFilenameToSaveOldDatabaseAs))
                                 {
@@ -638,55 +638,55 @@ namespace BririMex
                                     string strTempDatabaseName = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strMDBInTheZipFile);
 
                                     //actual destination database 
-                                    string strt2Compare = "";
+                                    string strRestoredDatabaseDestination = "";
 
                                     //now write out the newly restored file from the backup to the database path
                                     if (bytComparisonBetweenBackupAndCurrentDatabase == 2)
                                     {
-                                        strt2Compare = clsEnvironmentVariableValues.SSDatabaseFullName;
+                                        strRestoredDatabaseDestination = clsEnvironmentVariableValues.SSDatabaseFullName;
                                     }
                                     else
                                     {
-                                        strt2Compare = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strBaseTableName);
+                                        strRestoredDatabaseDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strDatabaseNameInBackup);
                                     }
 
                                     // File.Move throws if the destination exists, so any file
                                     // already there is first renamed with a date suffix.
-                                    if (File.Exists(strt2Compare))
+                                    if (File.Exists(strRestoredDatabaseDestination))
                                     {
                                         //rename the current file being moved over
-                                        strTemp3 = CombineOrSplitApartPaths(strt2Compare, SPLIT_FILENAME_FROM_EXTENSION) + CreateNameFromDate(".MDB", false, true) + ".MDB";
-                                        File.Move(strt2Compare, strTemp3);
+                                        strRenamedExistingDatabase = CombineOrSplitApartPaths(strRestoredDatabaseDestination, SPLIT_FILENAME_FROM_EXTENSION) + CreateNameFromDate(".MDB", false, true) + ".MDB";
+                                        File.Move(strRestoredDatabaseDestination, strRenamedExistingDatabase);
                                     }
 
 
                                     // This moves the extracted copy, named after comment field 1,
                                     // into its final name.
-                                    File.Move(strTempDatabaseName, strt2Compare);
-                                    strBackupStatus = "RESTORE DATABASE\t1\t" + strBaseTableName;
+                                    File.Move(strTempDatabaseName, strRestoredDatabaseDestination);
+                                    strBackupStatus = "RESTORE DATABASE\t1\t" + strDatabaseNameInBackup;
 
-                                    if (strBaseTableName.ToUpper() != clsEnvironmentVariableValues.SSDatabaseName.ToUpper())
+                                    if (strDatabaseNameInBackup.ToUpper() != clsEnvironmentVariableValues.SSDatabaseName.ToUpper())
                                     {
                                         //the database names are different, write a new ini file
-                                        if (ChangeIniFile(strBaseTableName))
+                                        if (ChangeIniFile(strDatabaseNameInBackup))
                                         {
                                             //Success
-                                            strBackupStatus = "RESTORE DATABASE\t1\t" + strBaseTableName;
+                                            strBackupStatus = "RESTORE DATABASE\t1\t" + strDatabaseNameInBackup;
                                         }
                                         else
                                         {
                                             // The status stays 1 because the database itself was
                                             // restored. Only the settings file failed to update,
                                             // and the user is told so.
-                                            strBackupStatus = "RESTORE DATABASE\t1\t" + strBaseTableName;
-                                            MessageBox.Show("Unable to modify the Staff8.ini file and it is still pointing to the old database of " + clsEnvironmentVariableValues.SSDatabaseName + " to the freshly restored database of " + strBaseTableName);
+                                            strBackupStatus = "RESTORE DATABASE\t1\t" + strDatabaseNameInBackup;
+                                            MessageBox.Show("Unable to modify the Staff8.ini file and it is still pointing to the old database of " + clsEnvironmentVariableValues.SSDatabaseName + " to the freshly restored database of " + strDatabaseNameInBackup);
                                         }
                                     }
                                 }
                                 catch (System.Exception ex)
                                 {
                                     SS_UI.DisplayMsg("***need error info***1474 - " + ex.Message.ToString(), SS_UI.Msg_Problem);
-                                    strBackupStatus = "RESTORE DATABASE\t0\t" + strBaseTableName;
+                                    strBackupStatus = "RESTORE DATABASE\t0\t" + strDatabaseNameInBackup;
                                 }
 
 
@@ -720,18 +720,18 @@ namespace BririMex
 
                                 // The merge reads from the extracted copy in the database folder,
                                 // which keeps its zip-entry name.
-                                bolFlag = welvanixExtents.MergeFinanceTablesFromTwoDatabases(clsEnvironmentVariableValues.SSDatabaseFullName, CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strMDBInTheZipFile), bolModifedOk, ref strProgramMessage);
+                                bolFlag = welvanix.MergeFinanceTablesFromTwoDatabases(clsEnvironmentVariableValues.SSDatabaseFullName, CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strMDBInTheZipFile), bolModifedOk, ref strProgramMessage);
 
                                 if (!bolFlag)
                                 {
                                     strProgramMessage += "(2111)";
-                                    strBackupStatus = "RESTORE FINANCE ONLY\t0\t" + strBaseTableName;
+                                    strBackupStatus = "RESTORE FINANCE ONLY\t0\t" + strDatabaseNameInBackup;
                                     SS_UI.DisplayMsg(strProgramMessage, SS_UI.Msg_Problem);
                                 }
                                 else
                                 {
                                     //1 - SUCCESS
-                                    strBackupStatus = "RESTORE FINANCE ONLY\t1\t" + strBaseTableName;
+                                    strBackupStatus = "RESTORE FINANCE ONLY\t1\t" + strDatabaseNameInBackup;
                                     btnRestoreFinanceOnly.Text = "FINISHED";
                                     chkCheckOutFinance.Checked = false;
                                 }
@@ -756,18 +756,18 @@ namespace BririMex
                                     intMod = RunProgressBar(lngFilesToRestore, 0, 0, pgbTemp, OPTION_FOR_PHOTOS);
                                     int intCntrb = 1;
 
-                                    List<string> lstTemp1 = new List<string>();
-                                    List<string> lstTemp2 = new List<string>();
-                                    List<string> lstTemp3 = new List<string>();
-                                    List<string> lstTemp4 = new List<string>();
+                                    List<string> lstNotRestored = new List<string>();
+                                    List<string> lstMissingFromBackup = new List<string>();
+                                    List<string> lstMissingEverywhere = new List<string>();
+                                    List<string> lstNotMovedAside = new List<string>();
 
                                     // The four lists are written to the issues log in this
                                     // insertion order, each under its heading.
-                                    Dictionary<string, List<string>> dztTemp = new Dictionary<string, List<string>>();
-                                    dztTemp.Add("These files could not be restored:", lstTemp1);
-                                    dztTemp.Add("These files were missing from backup:", lstTemp2);
-                                    dztTemp.Add("These files did not exist on the drive and also did not exist in the backup:", lstTemp3);
-                                    dztTemp.Add("These files could not be deleted:", lstTemp4);
+                                    Dictionary<string, List<string>> dctIssueLists = new Dictionary<string, List<string>>();
+                                    dctIssueLists.Add("These files could not be restored:", lstNotRestored);
+                                    dctIssueLists.Add("These files were missing from backup:", lstMissingFromBackup);
+                                    dctIssueLists.Add("These files did not exist on the drive and also did not exist in the backup:", lstMissingEverywhere);
+                                    dctIssueLists.Add("These files could not be deleted:", lstNotMovedAside);
 
 
 
@@ -776,7 +776,7 @@ namespace BririMex
                                         if (kvp.Value.bolRestoreThisFile)
                                         {
 
-                                            intVerCtr += 1;
+                                            intImagesToRestore += 1;
                                             intCntrb = RunProgressBar(lngFilesToRestore, intMod, intCntrb, pgbTemp);
 
                                             ZipEntry eEachZippedFile = zip[kvp.Key];
@@ -798,7 +798,7 @@ namespace BririMex
                                                 }
                                                 catch (System.Exception)
                                                 {
-                                                    lstTemp4.Add(kvp.Key);
+                                                    lstNotMovedAside.Add(kvp.Key);
                                                 }
 
                                                 bool bolContinueFlag = ExtractSpecifiedEntryInTheZipFileToAppropriateLocation(eEachZippedFile, CombineOrSplitApartPaths(kvp.Value.strFileNameAndLocation, null, 1), false);
@@ -827,11 +827,11 @@ namespace BririMex
                                                 {
                                                     ++intCntr;
                                                     kvp.Value.lngFileSize = GetFileSize(kvp.Value.strFileNameAndLocation);
-                                                    kvp.Value.strHashValue = welvanixExtents.GetHashValueForFile(kvp.Value.strFileNameAndLocation, true);
+                                                    kvp.Value.strHashValue = welvanix.GetHashValueForFile(kvp.Value.strFileNameAndLocation, true);
                                                 }
                                                 else
                                                 {
-                                                    lstTemp1.Add(kvp.Key);
+                                                    lstNotRestored.Add(kvp.Key);
                                                     bolAllRestored = false;
                                                 }
 
@@ -839,19 +839,19 @@ namespace BririMex
                                             }
                                             else if (kvp.Value.lngFileSize == -1)
                                             {
-                                                lstTemp3.Add(kvp.Key);
+                                                lstMissingEverywhere.Add(kvp.Key);
                                             }
                                             else
                                             {
-                                                lstTemp2.Add(kvp.Key);
+                                                lstMissingFromBackup.Add(kvp.Key);
                                             }
                                         }
                                     }
 
-                                    foreach (KeyValuePair<string, List<string>> kvtp in dztTemp)
+                                    foreach (KeyValuePair<string, List<string>> kvpIssueList in dctIssueLists)
                                     {
-                                        stmErrorLog.WriteLine(kvtp.Key);
-                                        foreach (var item in kvtp.Value)
+                                        stmErrorLog.WriteLine(kvpIssueList.Key);
+                                        foreach (var item in kvpIssueList.Value)
                                         {
                                             stmErrorLog.WriteLine("\t" + item);
                                         }
@@ -863,20 +863,20 @@ namespace BririMex
                                     // Nothing was marked for restore. In "missing and different"
                                     // mode, files absent from the drive are still counted so the
                                     // messages below can tell "none needed" apart from a failure.
-                                    if (gbytViewingOption == OPTION_FOR_PHOTOS && rdoRestoreMissingAndDifferentImages.Checked && intVerCtr == 0)
+                                    if (gbytViewingOption == OPTION_FOR_PHOTOS && rdoRestoreMissingAndDifferentImages.Checked && intImagesToRestore == 0)
                                     {
                                         foreach (KeyValuePair<string, FileAttributesForFilesToBackUpClass> kvp in dctImageDictionary)
                                         {
                                             if (kvp.Value.lngFileSize == -1)
                                             {
-                                                intVerCtr++;
+                                                intImagesToRestore++;
                                             }
                                         }
                                     }
 
                                     
 
-                                    if (intVerCtr == 0)
+                                    if (intImagesToRestore == 0)
                                     {
                                         MessageBox.Show("No files are different or missing!");
                                     }
@@ -898,7 +898,7 @@ namespace BririMex
                             {
                                 strBackupStatus = "RESTORE PHOTOS\t1\t" + strValue;
                             }
-                            else if (intVerCtr != 0)
+                            else if (intImagesToRestore != 0)
                             {
                                 strBackupStatus = "RESTORE PHOTOS\t0\t" + strValue;
                             }
@@ -918,8 +918,8 @@ namespace BririMex
                             {
                                 stmErrorLog.WriteLine("Starting restoring all files in zip file at " + DateTime.Now.ToString());
 
-                                string strTempDir;
-                                strTempDir = clsEnvironmentVariableValues.SSDatabasePath;
+                                string strDatabasePath;
+                                strDatabasePath = clsEnvironmentVariableValues.SSDatabasePath;
                                 lngFilesToRestore = zip.Count;
 
                                 int intMod;
@@ -948,23 +948,23 @@ namespace BririMex
                                         // match picks the folder from column 2 of
                                         // strTablesWithImagesToZipUp.
                                         string strTempCode2 = eEachZippedFile.FileName.Substring(1).ToUpper();
-                                        strBaseDir = strTempDir;
+                                        strBaseDir = strDatabasePath;
                                         for (int intIterateThroughTables = 0; intIterateThroughTables < Enumerable.Count(strInitialFileNameCharacters); intIterateThroughTables++)
                                         {
                                             if (strTempCode2.StartsWith(strInitialFileNameCharacters[intIterateThroughTables]) || eEachZippedFile.FileName.ToUpper().StartsWith(strInitialFileNameCharacters[intIterateThroughTables]))
                                             {
-                                                strBaseDir = CombineOrSplitApartPaths(strTempDir, strTablesWithImagesToZipUp[intIterateThroughTables, 2]);
+                                                strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[intIterateThroughTables, 2]);
                                                 break;
                                             }
 
                                         }
 
                                         //if it does not start with any of the initial table prefixes, its probably an ORF file generated by TwainPro
-                                        if (strBaseDir == strTempDir)
+                                        if (strBaseDir == strDatabasePath)
                                         {
                                             // With no prefix match, row 3's folder is used as the
                                             // default.
-                                            strBaseDir = CombineOrSplitApartPaths(strTempDir, strTablesWithImagesToZipUp[3, 2]);
+                                            strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[3, 2]);
                                         }
 
                                         string strCommentToQuery = eEachZippedFile.FileName.ToString() + " not found in SS";
@@ -1030,7 +1030,7 @@ namespace BririMex
                         {
                             if (kvp.Value.lngFileSize == -1)
                             {
-                                intVerCtr++;
+                                intImagesToRestore++;
                             }
                         }
                     }
@@ -1050,10 +1050,10 @@ namespace BririMex
                     {
                         // When not every needed image came back, the user is told how many were
                         // restored instead of getting a success message.
-                        if (intVerCtr != intCntr)
+                        if (intImagesToRestore != intCntr)
                         {
                             string strTemp2 = intCntr == 0 ? " no images were restored!" : " only " + intCntr.ToString() + " image(s) were restored!";
-                            SS_UI.DisplayMsg("There are " + intVerCtr.ToString() + " image(s) to restore; however, " + strTemp2, "Message");
+                            SS_UI.DisplayMsg("There are " + intImagesToRestore.ToString() + " image(s) to restore; however, " + strTemp2, "Message");
                         }
                         else if (intCntr != 0)
                         {
@@ -1074,7 +1074,7 @@ namespace BririMex
             {
                 //don't display the failure message if the user requested based on the options, an attempt to some how restore
                 //something that doesn't exist such as a different image file or missing image file
-                if (intVerCtr == 0)
+                if (intImagesToRestore == 0)
                 {
                     if (rdoRestoreOnlyMissingImages.Checked || rdoRestoreMissingAndDifferentImages.Checked)
                     {
@@ -1085,7 +1085,7 @@ namespace BririMex
 
                     }
                 }
-                else if (intVerCtr > 0 && intCntr != intVerCtr)
+                else if (intImagesToRestore > 0 && intCntr != intImagesToRestore)
                 {
                     //there were files to restore, but restore failed
                     SS_UI.DisplayMsg("The restore failed!", SS_UI.Msg_Problem);
@@ -1097,7 +1097,7 @@ namespace BririMex
             return bolFlag;
         }
 
-        private int RunProgressBar(long intFilesToRestore, int intMod, int intCntr, ProgressBar pgbTemp, int intOptionToRun = 1)
+        private int RunProgressBar(long lngFilesToRestore, int intMod, int intCntr, ProgressBar pgbTemp, int intOptionToRun = 1)
         {
             //progress bar control 
             switch (intOptionToRun)
@@ -1109,8 +1109,8 @@ namespace BririMex
                         // several steps. For example, 50 files give 1 / (50 / 100.0) = 2 steps per
                         // file. Convert.ToInt16 rounds, so 30 files give 3.33, which becomes 3 per
                         // file.
-                        int intT = System.Convert.ToInt16((1 / (intFilesToRestore / 100.0)));
-                        pgbTemp.Increment(intT);
+                        int intStepsPerFile = System.Convert.ToInt16((1 / (lngFilesToRestore / 100.0)));
+                        pgbTemp.Increment(intStepsPerFile);
                         //we need at least 100 entires for this to work; so if <100 then mod =0
                     }
                     else if (intCntr % intMod == 0)
@@ -1119,7 +1119,7 @@ namespace BririMex
                     }
 
                     //no matter what - fills the bar - overrules
-                    if (intCntr >= (intFilesToRestore - 1))
+                    if (intCntr >= (lngFilesToRestore - 1))
                     {
                         pgbTemp.Increment(100);
                     }
@@ -1128,14 +1128,14 @@ namespace BririMex
                     break;
 
                 case 2:
-                    if ((intFilesToRestore >= 100))
+                    if ((lngFilesToRestore >= 100))
                     {
                         // With 100 or more files the bar moves one step every intMod files. For
                         // example, 250 files give intMod = 2, so the bar advances on every second
                         // file.
-                        intMod = System.Convert.ToInt16(intFilesToRestore / 100);
+                        intMod = System.Convert.ToInt16(lngFilesToRestore / 100);
                     }
-                    else if ((intFilesToRestore > 0))
+                    else if ((lngFilesToRestore > 0))
                     {
                         intMod = 0;
                     }

@@ -37,11 +37,11 @@ namespace BririMex
 						prgBarToDisplayAndRun = gbytViewingOption == NonNumericConstants.cnstCodeBackupDB ? prgBackupDatabase : prgBackupPhotos;
 					}
 					prgBarToDisplayAndRun.Value=0;
-					Label lblDriposition=gbytViewingOption==NonNumericConstants.cnstCodeBackupDB ? lblZipFileName4DB : lblZipFileName4Photos;
+					Label lblZipFileName=gbytViewingOption==NonNumericConstants.cnstCodeBackupDB ? lblZipFileName4DB : lblZipFileName4Photos;
 					RadioButton rdoToUse =  gbytViewingOption == NonNumericConstants.cnstCodeBackupDB
 						? rdoChooseDBLocationDuringBackup : rdoChoosePhotosLocationDuringBackup;
 				    bool bolContinue = true;
-					if ((rdoToUse.Checked && bolLocationNeedsToBeSelected) || !Directory.Exists(CombineOrSplitApartPaths(lblDriposition.Text.ToString(), null)))
+					if ((rdoToUse.Checked && bolLocationNeedsToBeSelected) || !Directory.Exists(CombineOrSplitApartPaths(lblZipFileName.Text.ToString(), null)))
 					{
 						bolContinue = PickFileFromTheSaveFileDialogWindow();
 					}
@@ -743,7 +743,7 @@ namespace BririMex
 		/// while no previous backup is shown yet. SQL and boolRecordsPresent are left holding the
 		/// values from the last query.
 		/// </summary>
-		private void CreateBackupHistoryTable(string strUserID, string[] SQL_Commands, ref string SQL, ref bool boolRecordsPresent)
+		private void ReadBackupHistoryTable(string strUserID, string[] SQL_Commands, ref string SQL, ref bool boolRecordsPresent)
 		{
 			string strBackupDatesFromDBForCalendar = "";
 			string strBackupTemp;
@@ -780,18 +780,18 @@ namespace BririMex
 									string strToDir = rdr[0].ToString().Trim();
 									lblMostRecentDBBackupFilename.Text=CombineOrSplitApartPaths(strToDir, rdr[1].ToString().Trim());
 									lblMostRecentPhotoBackupFilename.Text = lblMostRecentDBBackupFilename.Text;
-									string strHashValue;
+									string strBackupUserID;
 									try
 									{
-										// Column 3 holds the stored hash. Reading it can throw,
+										// Column 3 holds the user ID. Reading it can throw,
 										// and in that case "Unknown" is shown.
-										strHashValue=rdr[3].ToString().Trim();
+										strBackupUserID=rdr[3].ToString().Trim();
 									}
 									catch
 									{
-										strHashValue="Unknown";
+										strBackupUserID="Unknown";
 									}
-									UpdateLabelsForBackupFileInfo(strHashValue, dtTimeForBackup, strFileNameTemp, strToDir);
+									UpdateLabelsForBackupFileInfo(strBackupUserID, dtTimeForBackup, strFileNameTemp, strToDir);
 								}
 							}
 						}
