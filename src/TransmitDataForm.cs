@@ -155,7 +155,7 @@ namespace BririMex
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message.ToString() + "(109)");
+                        MessageBox.Show(ex.Message + "(109)");
                     }
                     
                     if (strTemp == "#NAME")
@@ -298,8 +298,7 @@ namespace BririMex
 
             private void WriteOutXMLStringToFile(string strXMLdata, string strFileName)
             {
-                string  strUTFencoding = "utf-16";
-                strXMLdata = strXMLdata.Replace(strUTFencoding, "utf-8");
+                strXMLdata = strXMLdata.Replace("utf-16", "utf-8");
 
                 DateTime dt = System.DateTime.Now;
                 string strDateAndTime = dt.Year.ToString() + dt.Month.ToString() + dt.Day.ToString() +
@@ -314,7 +313,7 @@ namespace BririMex
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.Message.ToString() + "(116)");
+                    MessageBox.Show(ex.Message + "(116)");
                 }
             }//private void WriteOutXMLStringToFile()
         }//public class clsTable
@@ -516,7 +515,7 @@ namespace BririMex
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.Message.ToString() + "(118)");
+                    MessageBox.Show(ex.Message + "(118)");
                     int intLastPosition = xmlLocation.LastIndexOf(@"\");
                     if (intLastPosition > 0) xmlLocation = xmlLocation.Substring(0, intLastPosition);
                     mstrXMLLocation = xmlLocation;
@@ -532,7 +531,7 @@ namespace BririMex
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString() + "(106)");
+                MessageBox.Show(ex.Message + "(106)");
             }
         }//public TransmitDataForm(...)
 
@@ -593,14 +592,14 @@ namespace BririMex
                     string strAttributeIsFromThisField = "";
                     if (dctTables[strKeyValue].bAllRecordsIntoOne)
                     {
-                        if (intCntr != 1 && rdr.GetName(intCnt).ToString().Substring(0, 2) != "Y_")
+                        if (intCntr != 1 && rdr.GetName(intCnt).Substring(0, 2) != "Y_")
                         {
                             strValue = null;
                             strTagName = null;
                         }
-                        else if (rdr.GetName(intCnt).ToString().Substring(0, 2) == "Y_")
+                        else if (rdr.GetName(intCnt).Substring(0, 2) == "Y_")
                         {
-                            string[] sArray1 = rdr.GetName(intCnt).ToString().Split('_');
+                            string[] sArray1 = rdr.GetName(intCnt).Split('_');
                             if (sArray1[1].ToUpper() == "CNBI")
                             {
                                 strTagName = sArray1[2] + intCntr.ToString() +
@@ -712,7 +711,7 @@ namespace BririMex
                             rtxtInfoDisplay.Text += "THE TABLE " + strKeyValue.ToUpper() + " FAILED IN PROCESSING(102)!\n";
                             rtxtInfoDisplay.Text += "\tTAG NAME " + strTagName.ToUpper() + " HAS AN ISSUE!\n";
                             rtxtInfoDisplay.Text += "\tRECORD NUMBER: " + intCntr.ToString() + "\n";
-                            rtxtInfoDisplay.Text += "\t" + ex.Message.ToString() + "(102)\n";
+                            rtxtInfoDisplay.Text += "\t" + ex.Message + "(102)\n";
                             rtxtInfoDisplay.Text += "\t" + WELVANIX_MESSAGE + "\n";
                             rtxtInfoDisplay.Refresh();
                             break;
@@ -762,7 +761,7 @@ namespace BririMex
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString()+ "(110)");
+                MessageBox.Show(ex.Message+ "(110)");
             }
             return rdrReader1;
         }
@@ -791,7 +790,7 @@ namespace BririMex
                 catch (Exception ex)
                 {
                     mintStopCode = 108;
-                    MessageBox.Show(ex.Message.ToString() + "(108)");
+                    MessageBox.Show(ex.Message + "(108)");
                 }
                 if (bConnToAccessDB)
                 {
@@ -878,7 +877,7 @@ namespace BririMex
                                                 }
                                                 catch (Exception ex)
                                                 {
-                                                    MessageBox.Show(ex.Message.ToString() + "(113)");
+                                                    MessageBox.Show(ex.Message + "(113)");
                                                 }
                                             }//using (OleDbCommand cmd1 = new OleDbCommand())
                                         }//if (kvp.Value.bSuccessInExporting)
@@ -904,8 +903,8 @@ namespace BririMex
                     int intNumOfSpaces = 20;
                     foreach (KeyValuePair<string, clsTable> kvp in dctTables)
                     {
-                        if (kvp.Key.ToString().Length > 20)
-                            intNumOfSpaces = kvp.Key.ToString().Length;
+                        if (kvp.Key.Length > 20)
+                            intNumOfSpaces = kvp.Key.Length;
                         else intNumOfSpaces = 20;
                         if (mbytDebuggingFlag == CHURCH_RECEIVED_ERROR)
                         {
@@ -917,7 +916,7 @@ namespace BririMex
                         }
                         else
                         {
-                            rtxtInfoDisplay.Text += "\t" + kvp.Key.ToString().PadRight(intNumOfSpaces);
+                            rtxtInfoDisplay.Text += "\t" + kvp.Key.PadRight(intNumOfSpaces);
                             rtxtInfoDisplay.Text += "\t\t" + kvp.Value.iNumbOfRecordsProcessed;
                             rtxtInfoDisplay.Text += "\t\t" + kvp.Value.sProcessingMessages + "\n";
                         }
@@ -929,7 +928,7 @@ namespace BririMex
             {
                 mintStopCode = 103;
                 mcnn.Close();
-                MessageBox.Show(ex.Message.ToString() + " (103)");
+                MessageBox.Show(ex.Message + " (103)");
             }
         }//public void Main()
 

@@ -26,8 +26,7 @@ namespace BririMex
     {
       double retNum;
 
-      bool isNum = Double.TryParse(Convert.ToString(strText), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out retNum);
-      return isNum;
+      return Double.TryParse(strText, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out retNum);
     }
 
     /// <summary>

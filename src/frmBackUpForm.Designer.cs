@@ -64,8 +64,7 @@ namespace BririMex
                         strDir = CombineOrSplitApartPaths(strDir, "MissingFiles.txt", 1, false);
                         StreamWriter swr = new StreamWriter(strDir, true, System.Text.Encoding.ASCII);
 
-                        DateTime dtDTG = DateTime.Now;
-                        swr.WriteLine(dtDTG.ToLongDateString());
+                        swr.WriteLine(DateTime.Now.ToLongDateString());
                         swr.WriteLine(strLine2Append);
                         foreach (string strTemp in lstTempList)
                         {
@@ -107,14 +106,12 @@ namespace BririMex
                 }
 
                 //this next part will place in the txt file within the zip file the report of the hashvalues for each file backed up.
-                string strLocationForHashValuesForFilesInBackupFile = HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE;
-                strLocationForHashValuesForFilesInBackupFile = CombineOrSplitApartPaths(clsEnvironmentVariableValues.VerificationPathLocation, strLocationForHashValuesForFilesInBackupFile, 1, false);
+                string strLocationForHashValuesForFilesInBackupFile = CombineOrSplitApartPaths(clsEnvironmentVariableValues.VerificationPathLocation, HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE, 1, false);
 
                 StreamWriter swr_BackupFile = new StreamWriter(strLocationForHashValuesForFilesInBackupFile, false, System.Text.Encoding.ASCII);
                 foreach (KeyValuePair<string, FileAttributesForFilesToBackUpClass> faftbCls in dctTempDictionaryToBackup)
                 {
-                    string strLineToWrite = faftbCls.Key + "\t" + faftbCls.Value.strHashValue;
-                    swr_BackupFile.WriteLine(strLineToWrite);
+                    swr_BackupFile.WriteLine(faftbCls.Key + "\t" + faftbCls.Value.strHashValue);
                 }
 
                 try
@@ -438,7 +435,7 @@ namespace BririMex
                 }
                 catch (Exception ex)
                 {
-                    strBackupStatus = ex.Message.ToString() + " (2101)";
+                    strBackupStatus = ex.Message + " (2101)";
                     MessageBox.Show(strBackupStatus);
                     strBackupStatus = PRE_STRING_FOR_ERROR_MESSAGE + strBackupStatus;
                     strBackupStatus = "ERROR\t" + strBackupStatus + "\t";
@@ -473,7 +470,7 @@ namespace BririMex
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show("The Common documents folder '" + strCommonDocumentsFolder + "' has a problem.  " + ex.Message.ToString() + "(2100)");
+                    MessageBox.Show("The Common documents folder '" + strCommonDocumentsFolder + "' has a problem.  " + ex.Message + "(2100)");
                     clsEnvironmentVariableValues.VerificationPathLocation = clsEnvironmentVariableValues.SSDatabasePath;
                 }
 
@@ -603,8 +600,7 @@ namespace BririMex
             {
                 using (Ionic.Zip.ZipFile ZipUtility = Ionic.Zip.ZipFile.Read(lblLastPhotosBackupDestination.Text))
                 {
-                    string strHashValuesFileName = HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE;
-                    Ionic.Zip.ZipEntry ze = ZipUtility[strHashValuesFileName];
+                    Ionic.Zip.ZipEntry ze = ZipUtility[HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE];
                     if (ze != null && rdoRestoreMissingAndDifferentImages.Checked)
                     {
                         using (MemoryStream msHashValues = new MemoryStream())
@@ -690,15 +686,15 @@ namespace BririMex
                         else if (rdoRestoreSelectedFiles.Checked)
                         {
                             string strDestination = "";
-                            if (dctImageDictionary.ContainsKey(ze.FileName.ToString().ToUpper()))
+                            if (dctImageDictionary.ContainsKey(ze.FileName.ToUpper()))
                             {
-                                strDestination = dctImageDictionary[ze.FileName.ToString().ToUpper()].strFileNameAndLocation;
+                                strDestination = dctImageDictionary[ze.FileName.ToUpper()].strFileNameAndLocation;
                             }
-                            else if (ze.FileName.ToString().Length > 7)
+                            else if (ze.FileName.Length > 7)
                             {
                                 string strAllPrefixes = string.Join("|", strInitialFileNameCharactersAll);
-                                string strPrefix6 = ze.FileName.ToString().Substring(0, 6);
-                                string strPrefix7 = ze.FileName.ToString().Substring(0, 7);
+                                string strPrefix6 = ze.FileName.Substring(0, 6);
+                                string strPrefix7 = ze.FileName.Substring(0, 7);
                                 if (strAllPrefixes.Contains(strPrefix6) || strAllPrefixes.Contains(strPrefix7))
                                 {
                                     strDestination = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath, strImagesLocations[IMAGE_LOCATION_WITH_LEADING_CHARACTERS], 1, false);
@@ -716,7 +712,7 @@ namespace BririMex
                             ExtractSpecifiedEntryInTheZipFileToAppropriateLocation(ze, strDestination, true);
                             if (!strDestination.ToUpper().EndsWith(ze.FileName.ToUpper()))
                             {
-                                strDestination = CombineOrSplitApartPaths(strDestination, ze.FileName.ToString(), 1, false);
+                                strDestination = CombineOrSplitApartPaths(strDestination, ze.FileName, 1, false);
                             }
 
                             if (File.Exists(strDestination))
@@ -725,21 +721,21 @@ namespace BririMex
                                 lblRestoreMessage.Refresh();
                                 try
                                 {
-                                    if (lbxFilesThatDoNotExistButInBackUpFile.Items.Contains(ze.FileName.ToString()))
+                                    if (lbxFilesThatDoNotExistButInBackUpFile.Items.Contains(ze.FileName))
                                     {
-                                        lbxFilesThatDoNotExistButInBackUpFile.Items.Remove(ze.FileName.ToString());
+                                        lbxFilesThatDoNotExistButInBackUpFile.Items.Remove(ze.FileName);
                                     }
 
-                                    if (dctImageDictionary.ContainsKey(ze.FileName.ToString().ToUpper()))
+                                    if (dctImageDictionary.ContainsKey(ze.FileName.ToUpper()))
                                     {
-                                        dctImageDictionary[ze.FileName.ToString().ToUpper()].lngFileSize = GetFileSize(strDestination);
+                                        dctImageDictionary[ze.FileName.ToUpper()].lngFileSize = GetFileSize(strDestination);
                                     }
                                     else
                                     {
-                                        lbxItemsNotInTable.Items.Add(ze.FileName.ToString());
+                                        lbxItemsNotInTable.Items.Add(ze.FileName);
                                     }
 
-                                    string strNameWithoutExtension = CombineOrSplitApartPaths(ze.FileName.ToString(), SPLIT_FILENAME_FROM_EXTENSION, 1, false).ToUpper();
+                                    string strNameWithoutExtension = CombineOrSplitApartPaths(ze.FileName, SPLIT_FILENAME_FROM_EXTENSION, 1, false).ToUpper();
                                     if (!dctImagesOnDrive.ContainsKey(strNameWithoutExtension))
                                     {
                                         ImagesOnDriveInfoClass iodCls = new ImagesOnDriveInfoClass(strDestination);

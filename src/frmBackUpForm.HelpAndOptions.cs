@@ -76,12 +76,12 @@ namespace BririMex
                     foreach (ZipEntry ZipEntryForPhoto in zip)
                     {
                         // An entry that names no image in dctImageDictionary has nowhere to go.
-                        if (!dctImageDictionary.ContainsKey(ZipEntryForPhoto.FileName.ToString().ToUpper())) continue;
+                        if (!dctImageDictionary.ContainsKey(ZipEntryForPhoto.FileName.ToUpper())) continue;
                         // ZipEntryForPhoto.FileName as a key
-                        string strExtractDestinationPhotoForThisKey = dctImageDictionary[ZipEntryForPhoto.FileName.ToString().ToUpper()].strFileNameAndLocation;
+                        string strExtractDestinationPhotoForThisKey = dctImageDictionary[ZipEntryForPhoto.FileName.ToUpper()].strFileNameAndLocation;
 
                         // An image counts as missing when its recorded size is -1.
-                        if (rdoRestoreOnlyMissingImages.Checked && dctImageDictionary[ZipEntryForPhoto.FileName.ToString().ToUpper()].lngFileSize == -1)
+                        if (rdoRestoreOnlyMissingImages.Checked && dctImageDictionary[ZipEntryForPhoto.FileName.ToUpper()].lngFileSize == -1)
                         {
 
                             ExtractSpecifiedEntryInTheZipFileToAppropriateLocation(ZipEntryForPhoto, strExtractDestinationPhotoForThisKey, true);

@@ -153,12 +153,12 @@ namespace BririMex
                             if (fileList[intIndx].Name.EndsWith(strBackUpExtension))
                             {
                                 FileInfo tempFileInfo = new FileInfo(fileList[intIndx].FullName);
-                                rtxtInfoFromDriveTab.Text = rtxtInfoFromDriveTab.Text + fileList[intIndx].FullName.ToString() + "\n";
-                                lbxBackupFileListing.Items.Add(fileList[intIndx].Name.ToString());
+                                rtxtInfoFromDriveTab.Text = rtxtInfoFromDriveTab.Text + fileList[intIndx].FullName + "\n";
+                                lbxBackupFileListing.Items.Add(fileList[intIndx].Name);
                                 // Keys are stored upper-cased so lookups are case-insensitive. A
                                 // duplicate name would throw on Add, and the empty catch below
                                 // would silently swallow it.
-                                dctLookingForBackupFiles.Add(fileList[intIndx].Name.ToString().ToUpper(), tempFileInfo);
+                                dctLookingForBackupFiles.Add(fileList[intIndx].Name.ToUpper(), tempFileInfo);
                             }
                         }
                     }
@@ -821,12 +821,12 @@ namespace BririMex
                         tmpDriveInfo.TotalFreeSpace.ToString();
                         tmpDriveInfo.TotalSize.ToString();
                         tmpDriveInfo.ToString();
-                        lbxPath.Items.Add(tmpDriveInfo.Name.ToString() + "\t" + dctDriveInfo[tmpDriveInfo.Name.ToString()].sUNC);
+                        lbxPath.Items.Add(tmpDriveInfo.Name + "\t" + dctDriveInfo[tmpDriveInfo.Name].sUNC);
                         dctLogicalDriveObj.Add(tmpDriveInfo.ToString(), tmpDriveInfo);
                     }
                     catch (Exception)
                     {
-                        lbxPath.Items.Add(tmpDriveInfo.Name.ToString() + " Drive not available");
+                        lbxPath.Items.Add(tmpDriveInfo.Name + " Drive not available");
                     }
                 }
             }

@@ -182,7 +182,7 @@ namespace BririMex
                                 // image prefix belong to those tables and are skipped.
                                 for (int i = 0; i < strInitialFileNameCharactersAll.Count(); i++)
                                 {
-                                    if (zipEntry.FileName.ToString().ToUpper().StartsWith(strInitialFileNameCharactersAll[i]))
+                                    if (zipEntry.FileName.ToUpper().StartsWith(strInitialFileNameCharactersAll[i]))
                                     {
                                         bOKToCheckToSeeIfFileNameExists = false;
                                         break;
@@ -191,15 +191,15 @@ namespace BririMex
                             }
                             if (bOKToCheckToSeeIfFileNameExists)
                             {
-                                string strEntryName = CombineOrSplitApartPaths(zipEntry.FileName.ToString(), SPLIT_FILENAME_FROM_EXTENSION,
+                                string strEntryName = CombineOrSplitApartPaths(zipEntry.FileName, SPLIT_FILENAME_FROM_EXTENSION,
                                     1);
 
                                 // The hash listing stored in the archive is not an image and is
                                 // never listed as missing.
-                                if (zipEntry.FileName.ToString().ToUpper() != HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE.ToUpper() &&
+                                if (zipEntry.FileName.ToUpper() != HASH_VALUES_FOR_ENTRIES_IN_ZIP_FILE.ToUpper() &&
                                     dctImagesOnDrive.ContainsKey(strEntryName.ToUpper()) == false)
                                 {
-                                    lbxFilesThatDoNotExistButInBackUpFile.Items.Add(zipEntry.FileName.ToString());
+                                    lbxFilesThatDoNotExistButInBackUpFile.Items.Add(zipEntry.FileName);
                                 }
                             }
                         }
@@ -491,7 +491,7 @@ namespace BririMex
                 string[] strArraySplitContents = strContentAsFoundInHashFile.Split('\n');
                 for (int i = 0; i < strArraySplitContents.Count(); i++)
                 {
-                    if (strArraySplitContents[i].ToString().ToUpper().StartsWith(strFileLookingFor.ToUpper().Trim()))
+                    if (strArraySplitContents[i].ToUpper().StartsWith(strFileLookingFor.ToUpper().Trim()))
                     {
                         string[] strArrayNameAndHash = strArraySplitContents[i].Split('\t');
                         if (strArrayNameAndHash.Count() >= 2)
@@ -679,7 +679,7 @@ namespace BririMex
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
                 // An empty return value is how callers learn that encryption failed.
                 strEncryptedFileName = "";
             }
@@ -812,8 +812,7 @@ namespace BririMex
                     // date-based name.
                     lblTempZipFileName.Text = CombineOrSplitApartPaths(strFolderOfLastBackup, CreateNameFromDate(
                             strBackUpExtension, true, false), 1);
-                    bool boolReturnResult = DetermineLocationsForBackUpOperation(0, 0, lblTempSpaceRequired.Text);
-                    BackupDataProcedure(boolReturnResult, false);
+                    BackupDataProcedure(DetermineLocationsForBackUpOperation(0, 0, lblTempSpaceRequired.Text), false);
                 }
                 else
                 {
@@ -828,8 +827,7 @@ namespace BririMex
                 {
                     lblTempZipFileName.Text = CombineOrSplitApartPaths(strFolderOfLastBackup, CreateNameFromDate(
                             strBackUpExtension, true, false), 1);
-                    bool boolReturnResult = DetermineLocationsForBackUpOperation(0, 0, lblTempSpaceRequired.Text);
-                    BackupDataProcedure(boolReturnResult, false);
+                    BackupDataProcedure(DetermineLocationsForBackUpOperation(0, 0, lblTempSpaceRequired.Text), false);
                 }
             }
         }
@@ -908,8 +906,7 @@ namespace BririMex
             }
             if (bolProceedWithRestore)
             {
-                string strFileType = "Restore Photos|*.PTS|All|*.*";
-                StartRestoreProcess(lblFileNameToExamineAndOrRestore, bytRestoreOption, strFileType, true);
+                StartRestoreProcess(lblFileNameToExamineAndOrRestore, bytRestoreOption, "Restore Photos|*.PTS|All|*.*", true);
                 if (rdoRestoreAllImagesInZipFileEvenIfNotInDB.Checked ||
                     rdoRestoreAllImages.Checked)
                 {

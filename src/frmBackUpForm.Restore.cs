@@ -372,7 +372,7 @@ namespace BririMex
                     // When the base directory already ends with the entry's file name, it is cut
                     // back to its folder so the entry is not extracted into a folder of its own
                     // name.
-                    if (bolSplitApartBaseDir && strBaseDirectory.ToUpper().EndsWith(eZipped.FileName.ToString().ToUpper()))
+                    if (bolSplitApartBaseDir && strBaseDirectory.ToUpper().EndsWith(eZipped.FileName.ToUpper()))
                     {
                         //strip out the file name from the base directory
                         strBaseDirectory = CombineOrSplitApartPaths(strBaseDirectory, null, 1);
@@ -403,7 +403,7 @@ namespace BririMex
                 }
                 else
                 {
-                    MessageBox.Show("Not enough space to restore " + eZipped.FileName.ToString() + "(2117)");
+                    MessageBox.Show("Not enough space to restore " + eZipped.FileName + "(2117)");
                     bolPassFail = false;
                     bolAbortFlag = true; // no room abort
                 }
@@ -475,8 +475,8 @@ namespace BririMex
                         string[] strCommentFields = zip.Comment.Split('\t');
                         if (Enumerable.Count(strCommentFields) > 2)
                         {
-                            strMDBInTheZipFile = strCommentFields[1] as string;
-                            strDatabaseNameInBackup = strCommentFields[2] as string;
+                            strMDBInTheZipFile = strCommentFields[1];
+                            strDatabaseNameInBackup = strCommentFields[2];
                         }
                         else
                         {
@@ -611,7 +611,7 @@ namespace BririMex
                                     }
                                     catch (System.Exception ex)
                                     {
-                                        SS_UI.DisplayMsg("***need error info***1473 - " + ex.Message.ToString(), SS_UI.Msg_Problem);
+                                        SS_UI.DisplayMsg("***need error info***1473 - " + ex.Message, SS_UI.Msg_Problem);
                                     }
                                 }
 
@@ -685,7 +685,7 @@ namespace BririMex
                                 }
                                 catch (System.Exception ex)
                                 {
-                                    SS_UI.DisplayMsg("***need error info***1474 - " + ex.Message.ToString(), SS_UI.Msg_Problem);
+                                    SS_UI.DisplayMsg("***need error info***1474 - " + ex.Message, SS_UI.Msg_Problem);
                                     strBackupStatus = "RESTORE DATABASE\t0\t" + strDatabaseNameInBackup;
                                 }
 
@@ -700,7 +700,7 @@ namespace BririMex
                                     }
                                     catch (System.Exception ex)
                                     {
-                                        SS_UI.DisplayMsg("***need error info***1473 - " + ex.Message.ToString(), SS_UI.Msg_Problem);
+                                        SS_UI.DisplayMsg("***need error info***1473 - " + ex.Message, SS_UI.Msg_Problem);
                                     }
                                 }
 
@@ -937,9 +937,9 @@ namespace BririMex
 
                                     // Dictionary keys are upper-case entry names. Entries found
                                     // there go back to the folder recorded for that image.
-                                    if (dctImageDictionary.ContainsKey(eEachZippedFile.FileName.ToString().ToUpper()))
+                                    if (dctImageDictionary.ContainsKey(eEachZippedFile.FileName.ToUpper()))
                                     {
-                                        strBaseDir = CombineOrSplitApartPaths(dctImageDictionary[eEachZippedFile.FileName.ToString().ToUpper()].strFileNameAndLocation, null, 1);
+                                        strBaseDir = CombineOrSplitApartPaths(dctImageDictionary[eEachZippedFile.FileName.ToUpper()].strFileNameAndLocation, null, 1);
                                     }
                                     else
                                     {
@@ -967,7 +967,7 @@ namespace BririMex
                                             strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[3, 2]);
                                         }
 
-                                        string strCommentToQuery = eEachZippedFile.FileName.ToString() + " not found in SS";
+                                        string strCommentToQuery = eEachZippedFile.FileName + " not found in SS";
                                         stmErrorLog.WriteLine(strCommentToQuery);
                                     }
 

@@ -41,7 +41,7 @@ namespace BririMex
 					RadioButton rdoToUse =  gbytViewingOption == NonNumericConstants.cnstCodeBackupDB
 						? rdoChooseDBLocationDuringBackup : rdoChoosePhotosLocationDuringBackup;
 				    bool bolContinue = true;
-					if ((rdoToUse.Checked && bolLocationNeedsToBeSelected) || !Directory.Exists(CombineOrSplitApartPaths(lblZipFileName.Text.ToString(), null)))
+					if ((rdoToUse.Checked && bolLocationNeedsToBeSelected) || !Directory.Exists(CombineOrSplitApartPaths(lblZipFileName.Text, null)))
 					{
 						bolContinue = PickFileFromTheSaveFileDialogWindow();
 					}
@@ -101,7 +101,7 @@ namespace BririMex
 							}
 							catch (Exception exp)
 							{
-								string strMessageTemp = PRE_STRING_FOR_ERROR_MESSAGE + exp.Message.ToString()+"(2108)";
+								string strMessageTemp = PRE_STRING_FOR_ERROR_MESSAGE + exp.Message+"(2108)";
 								bolContinue = false;
 								rtxtReadMeInfo.Text=rtxtReadMeInfo.Text+strMessageTemp+ "\n";
 							}
@@ -412,15 +412,13 @@ namespace BririMex
 			}
 
 			prgBarToDisplayAndRun = prgBackupPhotos;
-			bool bolEnoughSpace = DeteremineIfEnoughSpaceWithKnowns(lblDiskSpaceFree4Photos, lblSpaceRequiredForPhotosBackup);
-			BackupDataProcedure(bolEnoughSpace, false);
+			BackupDataProcedure(DeteremineIfEnoughSpaceWithKnowns(lblDiskSpaceFree4Photos, lblSpaceRequiredForPhotosBackup), false);
 		}
 
 		private void btnBackupDatabase_Click(object sender, EventArgs e)
 		{
 			prgBarToDisplayAndRun = prgBackupDatabase;
-			bool bolEnoughSpace = DeteremineIfEnoughSpaceWithKnowns(lblDiskSpaceFree, lblSpaceRequired);
-			BackupDataProcedure(bolEnoughSpace, true);
+			BackupDataProcedure(DeteremineIfEnoughSpaceWithKnowns(lblDiskSpaceFree, lblSpaceRequired), true);
 		}
 
 		private void btnBackupFromDriveInfoTab_Click(object sender, EventArgs e)
@@ -432,8 +430,7 @@ namespace BririMex
 			// The target name is built from the folder picked on the drive tab. Space is then
 			// recalculated for that location before the backup starts.
 			lblTemp.Text=CombineOrSplitApartPaths(lblPathChosen.Text, CreateNameFromDate(strBackUpExtension, true));
-			bool bolEnoughSpace = DetermineLocationsForBackUpOperation(0, 0, lblDiskSpaceNedded.Text);
-			BackupDataProcedure(bolEnoughSpace, false);
+			BackupDataProcedure(DetermineLocationsForBackUpOperation(0, 0, lblDiskSpaceNedded.Text), false);
 		}
 
 		private void btnRestoreSelectedFileFromFoundZipFileInDriveInfoTab_Click(object sender, EventArgs e)
@@ -528,17 +525,15 @@ namespace BririMex
 
 		private void RestoreSSDatabase(Label lblTemp)
 		{
-			string strFindFileExt = "Restore Database|*.WELVANIX|All|*.*";
-			StartRestoreProcess(lblTemp, NonNumericConstants.cnstCodeBackupDB, strFindFileExt);
+			StartRestoreProcess(lblTemp, NonNumericConstants.cnstCodeBackupDB, "Restore Database|*.WELVANIX|All|*.*");
 		}
 
 		private void btnRestoreFinanceOnly_Click(object sender, EventArgs e)
 		{
-			string strFindFileExt = "Restore Database|*.WELVANIX|All|*.*";
 			lblLastDBBackupDestination.Text = "";
 			// 7 is passed as the restore type to mean finance-only. The label is cleared first so
 			// StartRestoreProcess starts from an empty path.
-			StartRestoreProcess(lblLastDBBackupDestination, 7, strFindFileExt);
+			StartRestoreProcess(lblLastDBBackupDestination, 7, "Restore Database|*.WELVANIX|All|*.*");
 		}
 
 		private void btnRestoreSelectedFile_Click(object sender, EventArgs e)
@@ -567,8 +562,7 @@ namespace BririMex
 				{
 				}
 
-				string strFindFileExt = "Restore Photos|*.PTS|All|*.*";
-				OpenFileDialog OpenFileDlgTemp = new OpenFileDialog { Filter = strFindFileExt, Title = "Select file to restore", InitialDirectory = strInitialDirectory };
+				OpenFileDialog OpenFileDlgTemp = new OpenFileDialog { Filter = "Restore Photos|*.PTS|All|*.*", Title = "Select file to restore", InitialDirectory = strInitialDirectory };
 				using (OpenFileDlgTemp)
 				{
 					if (OpenFileDlgTemp.ShowDialog() == DialogResult.OK)
@@ -620,8 +614,7 @@ namespace BririMex
 				SS_UI.ProcessError(exp, 0, this.Name, MethodBase.GetCurrentMethod().Name, 0);
 			}
 
-			string strFindFileExt = "Restore Database|*.WELVANIX|Restore Photos|*.PTS|All|*.*";
-			OpenFileDialog OpenFileDlgTemp = new OpenFileDialog { Filter = strFindFileExt, Title = "Select file to restore", InitialDirectory = strInitialDirectory };
+			OpenFileDialog OpenFileDlgTemp = new OpenFileDialog { Filter = "Restore Database|*.WELVANIX|Restore Photos|*.PTS|All|*.*", Title = "Select file to restore", InitialDirectory = strInitialDirectory };
 			using (OpenFileDlgTemp)
 			{
 				if (OpenFileDlgTemp.ShowDialog() == DialogResult.OK)
@@ -731,7 +724,7 @@ namespace BririMex
 				catch (Exception exp)
 				{
 					bolSuccessFlagContinueOn = false;
-					SS_UI.DisplayMsg(PRE_STRING_FOR_ERROR_MESSAGE + exp.Message.ToString()+"(2110)", SS_UI.Msg_Problem);
+					SS_UI.DisplayMsg(PRE_STRING_FOR_ERROR_MESSAGE + exp.Message+"(2110)", SS_UI.Msg_Problem);
 				}
 			}
 			return bolSuccessFlagContinueOn;
