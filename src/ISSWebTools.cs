@@ -25,7 +25,7 @@ namespace BririMex
         short W_SupportExpired { get; }
         short W_TooManyActiveDatabases { get; }
         /// <summary>
-        /// Action codes, probably for activity reports; no method in this interface takes them.
+        /// Action codes for the siActionID of Web_InsertCustomerActivity; no method in this interface takes them.
         /// </summary>
         short W_CustomerAction_Undefined { get; }
         short W_CustomerAction_RequestUpgrade { get; }

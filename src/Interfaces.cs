@@ -58,7 +58,7 @@ namespace BririMex
         string GetProductVersion();
         /// <summary>
         /// Defaults to MD5 and to treating the input as a file name; with bolIsFileFlag false the
-        /// string is presumably hashed itself.
+        /// string itself is hashed.
         /// </summary>
         string GetHashValueForFile(string strFileName, bool bolIsFileFlag=true, string strHashAlgorithm="MD5");
         string GetShepherdsStaffAppDataFolder();
@@ -142,7 +142,7 @@ namespace BririMex
         string ListSize { get; set; }
     }
     /// <summary>
-    /// Same cursor-style collection pattern; GetEnumerator returns an ArrayList.
+    /// A cursor-style collection (Current, MoveNext, Reset); GetEnumerator returns an ArrayList.
     /// </summary>
     public interface IMemberCallerCallListCollection
     {

@@ -11,8 +11,8 @@ namespace BririMex
     /// When false, a plain BasicHttpBinding is used instead of transport security
     /// </summary>
     private bool mbUseHTTPS = true;
-    public short W_Failed { get { return 0; } }
-    public short W_Success { get { return 1; } }
+    public short W_Failed { get { return (short)WebToolsReturnValues.Failed; } }
+    public short W_Success { get { return (short)WebToolsReturnValues.Success; } }
 
     public short W_DatabaseAlreadyRegistered { get { return 5; } }
     public short W_SupportActive { get { return 3; } }

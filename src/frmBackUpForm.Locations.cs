@@ -519,7 +519,7 @@ namespace BririMex
                                             // dictionary lookup.
                                             string strTempFilenameToMatch = strInitialFileNameCharacters[intIndx] + lngBrknDBID.ToString() + "-";
                                             strTempImagePtr = tempDataReader[strTablesWithImagesToZipUp[intIndx, (int)ImageTablesMasterArrayOffset.eFieldNameForImagePath]].ToString();
-                                            if (!strTempImagePtr.StartsWith(strTempFilenameToMatch) || (!strTempImagePtr.ToUpper().Contains(strTempKey) && intIndx != 2))
+                                            if (!strTempImagePtr.StartsWith(strTempFilenameToMatch) || (!strTempImagePtr.ToUpper().Contains(strTempKey) && intIndx != TableValues.InventoryTable))
                                             {
                                                 string strTempTotalFilenameToMatch = strTempFilenameToMatch + strTempKey;
 
@@ -705,7 +705,7 @@ namespace BririMex
         private void RestoreFile(string strFileNameToRestore, byte bytCode = (byte)CommonData.RestoreOptions.eAll, bool bolShowStatusTab = false, string strSingleImageToRestore = null)
         {
             DialogResult dlgResult = DialogResult.No;
-            // When Finance is checked out, a full restore would presumably overwrite it, so the
+            // When Finance is checked out, a full restore would overwrite it, so the
             // user can narrow the restore to Finance only. Cancel aborts the restore, and No
             // restores as requested.
             if ((gbytViewingOption == (byte)CommonData.ToggleOptions.eBackupTables) && chkCheckOutFinance.Checked

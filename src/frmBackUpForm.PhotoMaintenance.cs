@@ -121,7 +121,7 @@ namespace BririMex
             cnn.Close();
 
             CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath,
-                strTablesWithImagesToZipUp[t2dCls.PointerToArray, 2], 1);
+                strTablesWithImagesToZipUp[t2dCls.PointerToArray, (int)ImageTablesMasterArrayOffset.eTableName], 1);
             lbxItemsNotInTable.Items.Clear();
             if (dctImagesOnDrive.Count > 0)
             {
@@ -153,7 +153,7 @@ namespace BririMex
                                 lbxItemsNotInTable.Items.Add(strNameToDisplay);
                             }
                             else if (t2dCls.PointerToArray == TableValues.EMailTable &&
-                                kvpEntries.Value.SFullPathToImage.ToUpper().Contains(strTablesWithImagesToZipUp[t2dCls.PointerToArray, 2].ToUpper()))
+                                kvpEntries.Value.SFullPathToImage.ToUpper().Contains(strTablesWithImagesToZipUp[t2dCls.PointerToArray, (int)ImageTablesMasterArrayOffset.eTableName].ToUpper()))
                             {
                                 lbxItemsNotInTable.Items.Add(strNameToDisplay);
                             }
@@ -242,7 +242,7 @@ namespace BririMex
                 }
             }
             string strPathOfFile = CombineOrSplitApartPaths(clsEnvironmentVariableValues.SSDatabasePath,
-                strTablesWithImagesToZipUp[t2dCls.PointerToArray, 2], 1);
+                strTablesWithImagesToZipUp[t2dCls.PointerToArray, (int)ImageTablesMasterArrayOffset.eTableName], 1);
             if (strFileName.Trim() == "" && t2dCls.PointerToArray != TableValues.InventoryTable &&
                 t2dCls.PointerToArray != TableValues.EMailTable)
             {
@@ -847,12 +847,12 @@ namespace BririMex
         {
             long lngFilesMarkedForRestore = 0;
             bool bolProceedWithRestore = true;
-            byte bytRestoreOption = 2;
+            byte bytRestoreOption = OPTION_FOR_PHOTOS;
             // Marks for restore only the entries whose size is -1. lngFilesMarkedForRestore counts
             // the files marked.
             if (rdoRestoreOnlyMissingImages.Checked) // same name but different last write
             {
-                bytRestoreOption = 2;
+                bytRestoreOption = OPTION_FOR_PHOTOS;
                 foreach (KeyValuePair<string, FileAttributesForFilesToBackUpClass> item in dctImageDictionary)
                 {
                     if (item.Value.lngFileSize == -1)
@@ -868,12 +868,12 @@ namespace BririMex
             }
             else if (rdoRestoreMissingAndDifferentImages.Checked)
             {
-                bytRestoreOption = 2;
+                bytRestoreOption = OPTION_FOR_PHOTOS;
                 GetListingOfHashesOfFilesInBackup();
             }
             else if (rdoRestoreAllImages.Checked)
             {
-                bytRestoreOption = 2;
+                bytRestoreOption = OPTION_FOR_PHOTOS;
                 lngFilesMarkedForRestore = FlipFlagInAllDctImageDictionary(true, 0);
             }
             else if (rdoRestoreSelectedFiles.Checked)
@@ -886,7 +886,7 @@ namespace BririMex
             }
             else if (rdoRestoreAllImagesInZipFileEvenIfNotInDB.Checked)
             {
-                bytRestoreOption = 8;
+                bytRestoreOption = OPTION_FOR_ALL_NON_DB_TABLES_THAT_EITHER_CONTAIN_IMAGE_OR_LINK_TO_IMAGE;
             }
             // Asks only when an archive is already chosen and the "restore this file" box is
             // unchecked. No clears the name so that the open dialog appears.

@@ -953,7 +953,7 @@ namespace BririMex
                                         {
                                             if (strTempCode2.StartsWith(strInitialFileNameCharacters[intIterateThroughTables]) || eEachZippedFile.FileName.ToUpper().StartsWith(strInitialFileNameCharacters[intIterateThroughTables]))
                                             {
-                                                strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[intIterateThroughTables, 2]);
+                                                strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[intIterateThroughTables, (int)ImageTablesMasterArrayOffset.eTableName]);
                                                 break;
                                             }
 
@@ -964,7 +964,7 @@ namespace BririMex
                                         {
                                             // With no prefix match, row 3's folder is used as the
                                             // default.
-                                            strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[3, 2]);
+                                            strBaseDir = CombineOrSplitApartPaths(strDatabasePath, strTablesWithImagesToZipUp[TableValues.EMailTable, (int)ImageTablesMasterArrayOffset.eTableName]);
                                         }
 
                                         string strCommentToQuery = eEachZippedFile.FileName + " not found in SS";

@@ -531,9 +531,9 @@ namespace BririMex
 		private void btnRestoreFinanceOnly_Click(object sender, EventArgs e)
 		{
 			lblLastDBBackupDestination.Text = "";
-			// 7 is passed as the restore type to mean finance-only. The label is cleared first so
+			// OPTION_FOR_FINANCE is passed as the restore type to mean finance-only. The label is cleared first so
 			// StartRestoreProcess starts from an empty path.
-			StartRestoreProcess(lblLastDBBackupDestination, 7, "Restore Database|*.WELVANIX|All|*.*");
+			StartRestoreProcess(lblLastDBBackupDestination, OPTION_FOR_FINANCE, "Restore Database|*.WELVANIX|All|*.*");
 		}
 
 		private void btnRestoreSelectedFile_Click(object sender, EventArgs e)
