@@ -135,7 +135,7 @@ namespace BririMex
             {
                 sTableName = "NOTABLENAME";
                 sAlias     = "";
-                sProcessingMessages = "" +1;
+                sProcessingMessages = "1";
                 bAllRecordsIntoOne  = false;
                 bSuccessInExporting = true;
                 bFirstTimeCallWELVANIX   = true;

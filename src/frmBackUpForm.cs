@@ -753,7 +753,7 @@ namespace BririMex
 						while (rdr.Read())
 						{
 							string strFileNameTemp = "";
-							if (i == 0 || i==0)
+							if (i == 0)
 							{
 								if (gbytViewingOption==NonNumericConstants.cnstCodeBackupDB)
 								{
@@ -764,7 +764,7 @@ namespace BririMex
 									cbxPhotosPreviousLocation.Items.Add(rdr[0].ToString());
 								}
 							}
-							else if (i == 1 || i==1)
+							else if (i == 1)
 							{
 								intIndex=AddBackupToDictionary(rdr, intIndex, out strFileNameTemp, out dtTimeForBackup, out strBackupTemp, ref strBackupDatesFromDBForCalendar);
 								if ((gbytViewingOption==NonNumericConstants.cnstCodeBackupDB ? txtLastDBBackedUpLocation : txtLastPhotosBackedUpLocation).Text
